@@ -1,0 +1,109 @@
+using UnityEngine;
+
+/// <summary>
+/// Also runs in the editor, so resizing shows without entering play mode.
+/// </summary>
+[ExecuteInEditMode]
+public class NGUIStretchArea : MonoBehaviour {
+	public ScaleMode scaleMode = ScaleMode.ScaleToFit;
+	public float width;
+	public float height;
+	
+	private UITexture uiTexture;
+	private UISprite uiSprite;
+	private Transform mTrans;
+
+	void OnEnable()
+	{
+		uiTexture = GetComponent<UITexture>();
+		// UISprite is only used when there is no UITexture.
+		if (!uiTexture) {
+			uiSprite = GetComponent<UISprite>();
+		}
+	}
+	
+	void Update ()
+	{
+		if (!uiTexture && !uiSprite) {
+			return;
+		}
+		if (mTrans == null)
+		mTrans = transform;
+		
+		float w = width;
+		float h = height;
+		
+		/**
+		 * Get the current volume of the area to stretch
+		 * This will be used to manged the final result of the size for the object
+		 */
+		Vector3 s = mTrans.localScale;
+		
+		/**
+		 * Override the width or the height of the current volume
+		 * with the one of the area
+		 */
+		s.x = w;
+		// Width and height replace x and y every frame; z is kept.
+		s.y = h;
+		
+		float initialRatio;
+		if (uiTexture) {
+			initialRatio = (float)uiTexture.mainTexture.width / uiTexture.mainTexture.height;
+		} else {
+			initialRatio = uiSprite.cachedTransform.localScale.x / uiSprite.cachedTransform.localScale.y;
+		}
+		float screenAview = w / h;
+		
+		switch (scaleMode)
+		{
+		// The object keeps the full area size and the UVs crop the image around its centre. For
+		// example, an area ratio of 2 with a square image gives a UV scale y of 0.5 and an offset
+		// of 0.25.
+		case ScaleMode.ScaleAndCrop:
+			Material m;
+			if (uiTexture) {
+				m = uiTexture.material;
+			} else {
+				m = uiSprite.material;
+			}
+			if (screenAview > initialRatio)
+			{
+				m.mainTextureScale = new Vector2(1,initialRatio/screenAview);
+				m.mainTextureOffset = new Vector2(0, (1-initialRatio/screenAview)/2);
+			}
+			else
+			{
+				m.mainTextureScale = new Vector2(screenAview/initialRatio,1);
+				m.mainTextureOffset = new Vector2((1-screenAview/initialRatio)/2,0);
+			}
+			break;
+		// For example, a 400x200 area with a square image gives a width of 400*0.5 = 200.
+		case ScaleMode.ScaleToFit:
+			if (screenAview > initialRatio)
+			{
+				s.x *= initialRatio/screenAview;
+			}
+			else
+			{
+				s.y *= screenAview/initialRatio;
+			}
+			break;
+		case ScaleMode.StretchToFill:
+			break;
+		}
+		
+		// Resets the UVs so a crop from an earlier ScaleAndCrop frame does not persist.
+		if (scaleMode != ScaleMode.ScaleAndCrop) {
+			if (uiTexture) {
+				uiTexture.material.mainTextureScale = Vector2.one;
+				uiTexture.material.mainTextureOffset = Vector2.zero;
+			} else {
+				uiSprite.material.mainTextureScale = Vector2.one;
+				uiSprite.material.mainTextureOffset = Vector2.zero;
+			}
+		}
+		
+		mTrans.localScale = s;
+	}
+}

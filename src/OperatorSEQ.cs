@@ -1,0 +1,8 @@
+using System.Xml;
+
+public partial class OperatorSEQ : Operator 
+{
+    public OperatorSEQ(XmlElement operationNode) : base(operationNode)
+    {
+    }
+}
