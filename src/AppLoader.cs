@@ -6,6 +6,7 @@ public class AppLoader : MonoBehaviour {
 	public event LoadHandler OnLoaded;
 
 	public LoadingScreen loadingScreen;
+	public string dataUrl = Constants.DataDownloadUrl;
 
 	void Start() {
 		// Handlers are attached before Init and Load so no early completion, error or progress
@@ -13,7 +14,7 @@ public class AppLoader : MonoBehaviour {
 		DataDownloader.Instance.OnCompleted += OnConfigDownloaded;
 		DataDownloader.Instance.OnError += OnDataDownloadError;
 		DataDownloader.Instance.OnProgress += OnDataDownloadProgress;
-		DataDownloader.Instance.Init( Constants.DataDownloadUrl );
+		DataDownloader.Instance.Init( dataUrl );
 		DataDownloader.Instance.Load( Config.GetDefaultDataPath() );
 	}
 

@@ -20,6 +20,7 @@ public class AppLogic : MonoBehaviour {
 	public AppLoader loader;
 	public InterfaceManager ui;
 	public ARController ar;
+	public string connectionCheckUrl = "http://www.google.es";
 
 
 	/// <summary>
@@ -110,7 +111,7 @@ public class AppLogic : MonoBehaviour {
 	/// The visit event is logged only when the preceding web request finishes without error.
 	/// </summary>
 	IEnumerator SendAnalytics( AnalyticsType type, string id ) {
-		WWW www = new WWW( "http://www.google.es" );
+		WWW www = new WWW( connectionCheckUrl );
 		yield return www;
 		if ( www.error == null ) {
 			GoogleAnalytics.Instance.LogEvent( string.Empty, AppLogic.AnalyticsType.Visita.ToString(), type.ToString(), "id: " + id, 0 );

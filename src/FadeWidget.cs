@@ -13,7 +13,7 @@ public class FadeWidget : MonoBehaviour
         set { if (value <= alphaTarget) widget.alpha = value; }
     }
 
-	public void Init(float alpha)
+	public void Init(float alpha = 0)
 	{
         if (widget == null) widget = GetComponent<UIWidget>();
         // Capture the opacity before overwriting it; swapping these lines would make the cap equal

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 [RequireComponent (typeof(AudioSource))]
 public class SoundManager : MonoBehaviour {
 
+	public string soundsUrl = "http://www3.garden.example/";
 	private string currentAudio=string.Empty;
 
 	private string downloadPath;
@@ -47,7 +48,7 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	public void Init() {
-		downloadPath = "http://www3.garden.example/"+Config.Path("sounds")+LocaleManager.CurrentLanguage+"/";
+		downloadPath = soundsUrl+Config.Path("sounds")+LocaleManager.CurrentLanguage+"/";
 		localPath = Config.DataPath +"/"+Config.Path("sounds");
 		localPath = localPath.Replace("file://",string.Empty);
 		localLocalePath = localPath+LocaleManager.CurrentLanguage+"/";
