@@ -26,7 +26,8 @@ public class ARController : MonoBehaviour {
     }
 
 	public void Init() {
-
+		arCameraGO.SetActiveRecursively( true );
+		arTrackables.SetActiveRecursively( true );
 	}
 
 }

@@ -74,9 +74,8 @@ public class AgeQuestion : MonoBehaviour {
 		label.alpha = value;
 		
 		for(int i = 0; i < questionPoints.Length; ++i) {
-			// Points up to the chosen one show full opacity and later ones half, scaled by the
-			// fade; with value 2, points 0 to 2 are opaque.
-			questionPoints[i].Alpha = (i <= this.value ? 1 : 0.5f) * value;
+			// The chosen point shows full opacity and the others half, scaled by the fade.
+			questionPoints[i].Alpha = (i == this.value ? 1 : 0.5f) * value;
 		}
 	}
 	

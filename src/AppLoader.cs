@@ -59,6 +59,7 @@ public class AppLoader : MonoBehaviour {
 	}
 
 	void OnLanguageChanged() {
+		SoundManager.Instance.Init();
 		AppLogic.Instance.ui.list.OnLanguageChanged();
 	}
 

@@ -100,11 +100,11 @@ public class AppLogic : MonoBehaviour {
 		foreach( PollQuestion question in poll.Questions ) {
 			GoogleAnalytics.Instance.LogEvent( string.Empty, AppLogic.AnalyticsType.Encuesta.ToString() , question.Text["es"], string.Empty + (question.points+1), 0 );
 		}
-		
+		Exit();
 	}
 
 	public void SendToGoogleAnalytics( AnalyticsType type, string id ) {
-		
+		StartCoroutine( SendAnalytics( type, id ) );
     }
 
 	/// <summary>

@@ -66,6 +66,10 @@ public class Clock : MonoBehaviour
 	// Init clock with current hour/min
 	public void Init( float speed = 1 )
 	{
+		System.DateTime now = System.DateTime.Now;
+		this.hour = now.Hour;
+		this.minute = now.Minute;
+		this.second = now.Second;
 		// The field only takes the parameter, but repeatRate below reads the parameter directly.
 		this.speed = speed != 1 ? speed : 1;
 		// This tick runs before the timer restarts, so it is normally skipped by the CurrentTime

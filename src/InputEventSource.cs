@@ -21,11 +21,11 @@ public class InputEventSource : IEvaluable
         try
         {
             string val = eventSourceNode.GetAttribute( "value" );
-            // A missing or malformed value attribute leaves valueToReach at 0 and only logs a
-            // warning.
+            // TryParse writes 0 on failure, so the value is reset to 1 here.
             if (!float.TryParse(val, out valueToReach))
             {
                 Debug.LogWarning("Wrong value to reach: " + val);
+                valueToReach = 1;
             }
         }
         catch

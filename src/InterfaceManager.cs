@@ -411,11 +411,8 @@ public class InterfaceManager : MonoBehaviour{
 		category.LoadImages();
 	}
 	
-	/// <summary>
-	/// Unlike the plant handler, this one stays subscribed to the category after it runs, so every
-	/// later texture load for that category calls it again.
-	/// </summary>
 	private void OnCategoryTexturesLoaded(Category category){
+		category.OnTexturesDownloaded -= OnCategoryTexturesLoaded;
 		card.SetCategory(category);
 		ShowCard();
 	}

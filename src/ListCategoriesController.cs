@@ -13,6 +13,7 @@ public class ListCategoriesController : MonoBehaviour {
 	
 	private void OnDrag(Vector2 delta) {
 		
+		clickDelta				+= Mathf.Abs(delta.x);
 		// Every drag event with any horizontal movement requests a one-step move. Zero or positive
 		// x counts as Right.
 		if (delta.x < 0){
@@ -23,7 +24,6 @@ public class ListCategoriesController : MonoBehaviour {
 	private void OnPress(bool isDown) {
 		
 		if (!isDown){
-			// clickDelta is never increased here, so every release after a reset counts as a tap.
 			if (clickDelta < 25){
 				Ray mouseRay 			= Camera.main.ScreenPointToRay(Input.mousePosition);
 				

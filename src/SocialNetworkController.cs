@@ -28,9 +28,7 @@ public class SocialNetworkController {
 		SocialNetworkController.type = type;
 		SocialNetworkController.message = message;
 		string title = LocaleManager.GetText("fb_msgTitle");
-		// Category shares use the Twitter category text, and plant shares use the Facebook plant
-		// text.
-		string msg = LocaleManager.GetText(type==MessageType.Category?"twitter_msgCategory":"fb_msgPlant");
+		string msg = LocaleManager.GetText(type==MessageType.Category?"fb_msgCategory":"fb_msgPlant");
 		Dictionary<string, string> data = new Dictionary<string, string>();   
 		data.Add("link","http://www.garden.example/visit/");
 		data.Add("name",title);
@@ -58,9 +56,9 @@ public class SocialNetworkController {
 		SocialNetworkController.message = message;
 		string msg = LocaleManager.GetText(type==MessageType.Category?"twitter_msgCategory":"twitter_msgPlant");
 		System.Action<string> showTwitterAction;
-		// Category shares return to the list and plant shares to the card, matching what
+		// Shares from the list return to the list and the others to the card, matching what
 		// OnTwitterScreenHidden restores.
-		if(type == MessageType.Category){
+		if(AppLogic.Instance.ui.screen == InterfaceManager.Screen.List){
 			showTwitterAction = AppLogic.Instance.ui.ShowTwitterFromList;
 		}
 		else{

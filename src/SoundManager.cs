@@ -92,9 +92,7 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	void OnFileDownloadCompleted(FileDownload sender, byte[] bytes){
-		// Written to localPath, not localLocalePath, so the files land in the shared sounds folder
-		// rather than the per-language one checked above.
-		CreateFile(localPath+filesToDownload[currentDownload],bytes);
+		CreateFile(localLocalePath+filesToDownload[currentDownload],bytes);
 		currentDownload++;
 		
 		if(OnSoundsDownloadProgress!=null)
@@ -117,15 +115,23 @@ public class SoundManager : MonoBehaviour {
 	
 	//tts
 	public bool IsSpeaking {
-		get {return TTS.IsSpeaking;}
+		get {return TTS.IsSpeaking || audio.isPlaying;}
 	}
 	
 	public void Speak(Category category) {
+		if(SoundsDownloaded){
+			LoadAudio(localLocalePath+category.Id+".mp3");
+			return;
+		}
 		TTS.Language = LocaleManager.CurrentLanguage;
 		TTS.Speak(category.Description[LocaleManager.CurrentLanguage]);
 	}
 	
 	public void Speak(Plant plant) {
+		if(SoundsDownloaded){
+			LoadAudio(localLocalePath+plant.Id+".mp3");
+			return;
+		}
 		TTS.Language = LocaleManager.CurrentLanguage;
 		TTS.Speak(plant.Description[LocaleManager.CurrentLanguage]);
 	}
@@ -153,6 +159,9 @@ public class SoundManager : MonoBehaviour {
 	public void Stop(){
 		if(TTS.IsSpeaking){
 			TTS.Stop();
+		}
+		if(audio.isPlaying){
+			audio.Stop();
 		}
 	}
 	
