@@ -254,10 +254,6 @@ public static class Scene {
 	static ListScreen BuildList(GameObject ui, GameObject prefabs) {
 		GameObject go = Node(ui, "List", 0, 0, -5);
 		ListScreen s = go.AddComponent<ListScreen>();
-		s.title = Node(Node(go, "Top", 0, 300), "Title");
-		Label(s.title, "Label", 0, 0, "Collections");
-		s.btnFacebook = MakeButton(s.title, "Facebook", -450, 0, 80, 80, null);
-		s.btnTwitter = MakeButton(s.title, "Twitter", -350, 0, 80, 80, null);
 		GameObject cats = Node(go, "Categories", 0, 150);
 		s.categoriesRoot = Node(cats, "Root", 2000, 0);
 		s.categories = Node(s.categoriesRoot, "Grid").AddComponent<UIGrid>();
@@ -272,6 +268,11 @@ public static class Scene {
 		GameObject pc = Node(plants, "Controller", 0, 0, -1);
 		Box(pc, 1000, 280);
 		s.plantsCarrouselController = pc.AddComponent<ListPlantsController>();
+		// After the rows: the title's hide tween ends the screen, so the rows' tweens must finish first in a frame.
+		s.title = Node(Node(go, "Top", 0, 300), "Title");
+		Label(s.title, "Label", 0, 0, "Collections");
+		s.btnFacebook = MakeButton(s.title, "Facebook", -450, 0, 80, 80, null);
+		s.btnTwitter = MakeButton(s.title, "Twitter", -350, 0, 80, 80, null);
 		s.progressSprite = Sprite(go, "Progress", 0, -130, 64, 64);
 		s.progressSprite.transform.localPosition = new Vector3(0, -130, -2);
 		s.progressLabel = Label(go, "ProgressLabel", 0, -200, "0%");

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's WWW (the engine is not rebuilt): reads file:// URLs and fetches http(s):// ones synchronously in the constructor.
+// Stand-in for UnityEngine's WWW (the engine is not rebuilt): reads file:// URLs and fetches http(s):// ones synchronously in the constructor; done from the next frame on, as a download takes one at least.
 using System;
 using System.Collections;
 using System.IO;
@@ -11,10 +11,11 @@ namespace UnityEngine {
 
 		byte[] data = new byte[0];
 		AssetBundle bundle;
+		readonly float started = Time.time;
 
 		public string url { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get; private set; }
+		public bool isDone { get { return Time.time > started; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public byte[] bytes { get { return data; } }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
@@ -41,7 +42,6 @@ namespace UnityEngine {
 				data = new byte[0];
 				error = e.Message;
 			}
-			isDone = true;
 		}
 
 		void Fetch(byte[] postData, Hashtable headers) {
