@@ -46,7 +46,6 @@ public class PollScreen : MonoBehaviour {
 			
 			question = newGo.GetComponent<Question>();
 			question.pollQuestion = points[i];
-			question.SetText(points[i].Text);
 			
 			questions.Add(question);
 			
@@ -76,6 +75,7 @@ public class PollScreen : MonoBehaviour {
 		}
 
 		foreach(Question question in questions) {
+			question.SetText(question.pollQuestion.Text);
 			question.Hide();
 		}
 	}

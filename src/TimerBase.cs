@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Base of Timer and Countdown: while playing, DoTimer runs every repeatRate seconds of game time,
-/// the first time one repeatRate after StartTimer. Paused time is not counted.
+/// the first time on the first frame after StartTimer. Paused time is not counted.
 /// </summary>
 public class TimerBase : MonoBehaviour
 {
@@ -62,7 +62,7 @@ public class TimerBase : MonoBehaviour
 	{
 		initTime = Time.time;
 		currentTime = 0;
-		nextTick = repeatRate;
+		nextTick = 0;
 		currentState = STATE.PLAYING;
 	}
 
@@ -92,7 +92,7 @@ public class TimerBase : MonoBehaviour
 		initTime = Time.time;
 		pauseTime = Time.time;
 		currentTime = 0;
-		nextTick = repeatRate;
+		nextTick = 0;
 	}
 
 	public void PauseTimer()

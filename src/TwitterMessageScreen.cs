@@ -21,8 +21,6 @@ public class TwitterMessageScreen : MonoBehaviour {
 	/// Everything starts transparent and untappable until Show fades in.
 	/// </summary>
 	public void Init() {
-		charactersText = LocaleManager.GetText("ui_twitter_length");
-		
 		send.Enabled = false;
 		send.OnClicked += OnSend;
 		cancel.Enabled = false;
@@ -49,6 +47,7 @@ public class TwitterMessageScreen : MonoBehaviour {
 	
 	public void Show(string message) {
 		tweet.text = message;
+		charactersText = LocaleManager.GetText("ui_twitter_length");
 		
 		// Length text is set before the fade so the first frame shows the right count.
 		messageLength.text = string.Format(LocaleManager.GetText("ui_twitter_length"), tweet.text.Length);
