@@ -1,8 +1,6 @@
 // The app's scene, built in code the way the inspector wires it: every object, component and field the scripts use.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Xml;
 using UnityEngine;
 
@@ -14,7 +12,6 @@ public static class Scene {
 	/// (http:// or file://), or null for the scripts' defaults. Returns the app's AppLogic.
 	/// </summary>
 	public static AppLogic Build(bool lite, string server) {
-		ResetStatics();
 		if (server != null) server = server.TrimEnd('/');
 
 		GameObject app = new GameObject("App");
@@ -60,26 +57,6 @@ public static class Scene {
 		im.twitter = BuildTwitter(ui);
 		logic.ar = BuildAR(server ?? loader.dataUrl);
 		return logic;
-	}
-
-	static Dictionary<FieldInfo, object> initial;
-
-	// A new process starts with the scripts' and plug-ins' statics fresh (the engine's are Engine.Reset's):
-	// each gets its first value back, a new empty one for collections such as Config's dictionaries.
-	static void ResetStatics() {
-		if (initial == null) {
-			initial = new Dictionary<FieldInfo, object>();
-			foreach (Assembly asm in new Assembly[] { typeof(AppLogic).Assembly, typeof(UIWidget).Assembly })
-				foreach (Type t in asm.GetTypes())
-					if (t.Namespace != "UnityEngine" && t != typeof(Scene) && !t.ContainsGenericParameters && !t.Name.StartsWith("<"))
-						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
-		}
-		foreach (KeyValuePair<FieldInfo, object> kv in initial) {
-			object v = kv.Value;
-			if (v != null && !(v is string) && !v.GetType().IsValueType && v.GetType().GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(v.GetType());
-			kv.Key.SetValue(null, v);
-		}
 	}
 
 	// SCREENS

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -20,17 +21,27 @@ static class Host {
 		return dir.FullName;
 	}
 
+	static Dictionary<FieldInfo, object> initial;
+
 	/// <summary>
-	/// As a new start of the app: no objects, no handlers or singletons left in static fields, and an
-	/// empty persistent data folder, which it returns.
+	/// As a new start of the app: no objects, the static fields of the scripts and the plug-ins back
+	/// to their first values (a new empty one for a collection), and an empty persistent data folder,
+	/// which it returns.
 	/// </summary>
 	public static string Reset() {
 		Engine.Reset();
-		foreach( Type type in typeof( AppLogic ).Assembly.GetTypes() ) {
-			foreach( FieldInfo field in type.GetFields( BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic ) ) {
-				if( field.IsLiteral || field.IsInitOnly ) continue;
-				if( typeof( Delegate ).IsAssignableFrom( field.FieldType ) || field.Name == "instance" ) field.SetValue( null, null );
-			}
+		if( initial == null ) {
+			initial = new Dictionary<FieldInfo, object>();
+			foreach( Assembly assembly in new Assembly[] { typeof( AppLogic ).Assembly, typeof( UIWidget ).Assembly } )
+				foreach( Type type in assembly.GetTypes() )
+					if( type.Namespace != "UnityEngine" && !type.ContainsGenericParameters )
+						foreach( FieldInfo field in type.GetFields( BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
+							if( !field.IsLiteral && !field.IsInitOnly ) initial[field] = field.GetValue( null );
+		}
+		foreach( KeyValuePair<FieldInfo, object> entry in initial ) {
+			object value = entry.Value;
+			if( value is System.Collections.ICollection ) value = Activator.CreateInstance( value.GetType() );
+			entry.Key.SetValue( null, value );
 		}
 		return Application.persistentDataPath = TempFolder();
 	}
