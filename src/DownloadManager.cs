@@ -119,7 +119,7 @@ public class DownloadManager : MonoBehaviour
 	{
 		yield return null;  // we need to wait one frame to decrement the active download count
 		
-		if(sender.IsDone)
+		if(sender.IsDone && queues.Contains(sender))
 		{
 			// Runs before DoQueueCompleted, so the queue is unhooked and out of the list before
 			// user handlers see completion.

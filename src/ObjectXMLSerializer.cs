@@ -147,6 +147,8 @@ public static class ObjectXMLSerializer<T> where T : class
 
 		public override void WriteEndElement()
 		{
+			// Else an empty element's end tag goes on a new line and the indent becomes its text.
+			if ( WriteState == WriteState.Element ) WriteRaw( string.Empty );
 			base.WriteFullEndElement();
 		}
 	}

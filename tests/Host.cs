@@ -25,7 +25,7 @@ static class Host {
 
 	/// <summary>
 	/// As a new start of the app: no objects, the static fields of the scripts and the plug-ins back
-	/// to their first values (a new empty one for a collection), and an empty persistent data folder,
+	/// to their first values (a collection with its first contents), and an empty persistent data folder,
 	/// which it returns.
 	/// </summary>
 	public static string Reset() {
@@ -36,14 +36,14 @@ static class Host {
 				foreach( Type type in assembly.GetTypes() )
 					if( type.Namespace != "UnityEngine" && !type.ContainsGenericParameters )
 						foreach( FieldInfo field in type.GetFields( BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
-							if( !field.IsLiteral && !field.IsInitOnly ) initial[field] = field.GetValue( null );
+							if( !field.IsLiteral && !field.IsInitOnly ) initial[field] = Copy( field.GetValue( null ) );
 		}
-		foreach( KeyValuePair<FieldInfo, object> entry in initial ) {
-			object value = entry.Value;
-			if( value is System.Collections.ICollection ) value = Activator.CreateInstance( value.GetType() );
-			entry.Key.SetValue( null, value );
-		}
+		foreach( KeyValuePair<FieldInfo, object> entry in initial ) entry.Key.SetValue( null, Copy( entry.Value ) );
 		return Application.persistentDataPath = TempFolder();
+	}
+
+	static object Copy( object value ) {
+		return value is System.Collections.ICollection ? Activator.CreateInstance( value.GetType(), value ) : value;
 	}
 
 	public static string TempFolder() {
