@@ -124,7 +124,7 @@ public static class Scene {
 	}
 
 	static MainInterface BuildMain(GameObject ui) {
-		GameObject go = Hidden(ui, "Main", 0);
+		GameObject go = Hidden(ui, "Main", -3);
 		MainInterface s = go.AddComponent<MainInterface>();
 		s.btnList = MakeButton(go, "List", -570, -350, 100, 80, null);
 		s.btnMap = MakeButton(go, "Map", 570, -350, 100, 80, null, false);
