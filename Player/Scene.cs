@@ -164,7 +164,7 @@ public static class Scene {
 		MapScreen s = go.AddComponent<MapScreen>();
 		s.background = Widget<UITexture>(go, "Background", 0, 0, 1280, 800);
 		s.background.transform.localPosition = new Vector3(0, 0, 5);
-		s.title = Node(Node(go, "Top", 0, 300), "Title");
+		s.title = Node(Node(go, "Top", 0, 300), "Title", 0, 175);
 		Label(s.title, "Label", 0, 0, "Map");
 		s.map = Node(go, "Panel");
 		s.mapRoot = s.map.AddComponent<UIPanel>();
@@ -246,13 +246,14 @@ public static class Scene {
 		Box(pc, 1000, 280);
 		s.plantsCarrouselController = pc.AddComponent<ListPlantsController>();
 		// After the rows: the title's hide tween ends the screen, so the rows' tweens must finish first in a frame.
-		s.title = Node(Node(go, "Top", 0, 300), "Title");
+		s.title = Node(Node(go, "Top", 0, 300), "Title", 0, 175);
 		Label(s.title, "Label", 0, 0, "Collections");
 		s.btnFacebook = MakeButton(s.title, "Facebook", -450, 0, 80, 80, null);
 		s.btnTwitter = MakeButton(s.title, "Twitter", -350, 0, 80, 80, null);
 		s.progressSprite = Sprite(go, "Progress", 0, -130, 64, 64);
 		s.progressSprite.transform.localPosition = new Vector3(0, -130, -2);
 		s.progressLabel = Label(go, "ProgressLabel", 0, -200, "0%");
+		s.progressSprite.alpha = s.progressLabel.alpha = 0;
 
 		GameObject cat = Node(prefabs, "Category");
 		cat.layer = 0;
