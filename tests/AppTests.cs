@@ -130,17 +130,17 @@ public class AppTests {
 		string[] s = Play( PRE + "tap UI/Card/Facebook; wait 1; tap UI/Card/Twitter; wait 2; screen; type UI/Twitter/Input Hello garden; wait 1; screen; tap UI/Twitter/Send; wait 2; screen; "
 			+ "tap UI/Card/Twitter; wait 2; tap UI/Twitter/Cancel; wait 2; tap UI/Main/Close; wait 4; screen; "
 			+ "tap UI/Main/List; wait 3; tap UI/Help/Back; wait 2; tap UI/List/Top/Title/Twitter; wait 2; screen; tap UI/Twitter/Cancel; wait 2; screen" );
-		Assert.Contains( "[Facebook] showDialog feed {link=http://www.garden.example/visit/, name=Botanical garden, description=I visited the The whole garden collection at the botanical garden.}", s[0] );
+		Assert.Contains( "[Facebook] showDialog feed {link=http://www.garden.example/visit/, name=Botanical garden, description=I visited The whole garden at the botanical garden.}", s[0] );
 		Assert.Contains( "[Twitter] showLoginDialog", s[0] );
-		Assert.Contains( "UI/Twitter/Input input \"Walking through the The whole garden collection at the botanical garden\"", s[1] );
-		Assert.Contains( "UI/Twitter/Length label \"71 characters\"", s[1] );
+		Assert.Contains( "UI/Twitter/Input input \"Walking through The whole garden at the botanical garden\"", s[1] );
+		Assert.Contains( "UI/Twitter/Length label \"56 characters\"", s[1] );
 		Assert.Contains( "UI/Twitter/Length label \"12 characters\"", s[2] );
 		Assert.Single( Regex.Matches( string.Concat( s ), @"\[Twitter\] postUpdate: Hello garden" ) );
 		Assert.DoesNotContain( "UI/Twitter/", s[3] );
 		Assert.Contains( "UI/Card/Body/Panel/Description", s[3] );
 		Assert.Contains( "UI/Main/Help", s[4] );
 		Assert.DoesNotContain( "UI/Card/", s[4] );
-		Assert.Contains( "UI/Twitter/Input input \"Walking through the Trees collection", s[5] );
+		Assert.Contains( "UI/Twitter/Input input \"Walking through Trees at the botanical garden", s[5] );
 		Assert.DoesNotContain( "UI/Twitter/", s[6] );
 		Assert.Contains( "Grid/2/Label label \"Trees\" 1 @640", s[6] );
 	}
