@@ -1,16 +1,13 @@
-// Stand-in for NGUI 2's UIEventListener: turns the OnPress/OnDrag/OnClick messages into delegate calls.
+// Stand-in for NGUI 2's UIEventListener: turns the OnPress/OnDrag messages into delegate calls.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour {
-	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-	public VoidDelegate onClick;
 	public BoolDelegate onPress;
 	public VectorDelegate onDrag;
 
-	void OnClick() { if (onClick != null) onClick(gameObject); }
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 

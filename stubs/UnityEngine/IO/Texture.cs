@@ -11,15 +11,12 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Texture {
-		public TextureFormat format { get; private set; }
-
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) {
 		}
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) {
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
 	}
 
@@ -30,13 +27,6 @@ namespace UnityEngine {
 
 		public Material() {
 			mainTextureScale = Vector2.one;
-		}
-
-		public Material(Material source) {
-			name = source.name;
-			mainTexture = source.mainTexture;
-			mainTextureScale = source.mainTextureScale;
-			mainTextureOffset = source.mainTextureOffset;
 		}
 	}
 }
