@@ -51,7 +51,6 @@ public class HelpScreen : MonoBehaviour {
 	}
 	
 	public void Show(InterfaceManager.Screen screen) {
-		visible = true;
 		currentScreen = screen;
 		screenCollider.enabled = true;
 		

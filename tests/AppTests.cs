@@ -210,15 +210,17 @@ public class AppTests {
 	[Fact]
 	public void A11_TheFirstCardListAndMapVisitsShowTheirHelpUntilATap() {
 		string[] s = Play( "wait 12; tap UI/Language/English; wait 2; tap UI/Sound/Question/No; wait 5; screen; tap UI/Help/Back 300 -300; wait 2; screen; tap UI/Main/Close; wait 4; "
-			+ "tap UI/Main/List; wait 3; screen; tap UI/Help/Back; wait 2; tap UI/Main/Map; wait 5; screen; tap UI/Help/Back; wait 2; screen; "
-			+ "key Escape; wait 3; tap UI/Main/List; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 5; screen; tap UI/Main/Map; wait 5; screen" );
+			+ "tap UI/Main/Map; wait 2; screen; tap UI/Help/Back; wait 2; screen; key Escape; wait 3; tap UI/Main/List; wait 3; screen; tap UI/Help/Back; wait 2; tap UI/Main/Map; wait 5; screen; "
+			+ "key Escape; wait 3; tap UI/Main/List; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 5; screen" );
 		Assert.Contains( "UI/Help/CardHelp/Label", s[1] );
-		Assert.Contains( "UI/Help/ListHelp/Label", s[3] );
-		Assert.Contains( "UI/Help/MapHelp/Label", s[4] );
-		foreach( int i in new[] { 2, 5, 6, 7, 8 } ) Assert.DoesNotContain( "UI/Help/", s[i] );
-		Assert.Contains( "UI/List/", s[6] );
-		Assert.Contains( "UI/Card/", s[7] );
-		Assert.Contains( "UI/Map/", s[8] );
+		// The tap that opened the map from the main screen does not dismiss its help.
+		Assert.Equal( 1f, Alpha( s[3], "UI/Help/MapHelp/Label" ) );
+		Assert.Contains( "UI/Help/ListHelp/Label", s[5] );
+		foreach( int i in new[] { 2, 4, 6, 7, 8 } ) Assert.DoesNotContain( "UI/Help/", s[i] );
+		Assert.Contains( "UI/Map/", s[4] );
+		Assert.Contains( "UI/Map/", s[6] );
+		Assert.Contains( "UI/List/", s[7] );
+		Assert.Contains( "UI/Card/", s[8] );
 	}
 
 	[Fact]

@@ -8,6 +8,7 @@ public class InputTests {
 		<event name='both'><operator type='and'><event_source input='Keyboard.LeftShift' value='1'/><event_source input='Mouse.Left' value='1'/></operator></event>
 		<event name='either'><operator type='or'><event_source input='Keyboard.Space' value='1'/><event_source input='ScreenJoystick1.Pressed' value='1'/></operator></event>
 		<event name='combo'><operator type='seq'><event_source input='Keyboard.A.Down' value='1'/><event_source input='Keyboard.B.Down' value='1'/></operator></event>
+		<event name='held'><operator type='seq'><event_source input='Keyboard.K' value='1'/><event_source input='Keyboard.L' value='1'/></operator></event>
 		<event name='fire'><event_source input='Keyboard.F'/></event>
 		<event name='released'><event_source input='Keyboard.AnyKey.Up' value='1'/></event>
 	</events><axes>
@@ -125,6 +126,19 @@ public class InputTests {
 		Assert.True( InputManager.CheckEvent( "released" ) );
 		Engine.SetKey( KeyCode.B, false );
 		Step();
+		// A held child counts only when it turns true at its turn: L held before K does not.
+		int held = 0;
+		InputManager.AddEventListener( "held", () => held++ );
+		Engine.SetKey( KeyCode.L, true );
+		Step();
+		Engine.SetKey( KeyCode.K, true );
+		Step( 4 );
+		Assert.Equal( 0, held );
+		Engine.SetKey( KeyCode.L, false );
+		Step();
+		Engine.SetKey( KeyCode.L, true );
+		Step( 3 );
+		Assert.Equal( 1, held );
 		Engine.SetKey( KeyCode.Space, true );
 		Engine.SetKey( KeyCode.F, true );
 		Step( 2 );
