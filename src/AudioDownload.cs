@@ -58,10 +58,10 @@ public class AudioDownload : Download
 			yield return null;
 			
 			// With streaming, the clip is taken before the download finishes, and completion is
-			// signalled once the clip reports ready to play.
+			// signalled once the clip reports ready to play or the download ends.
 			audioClip = www != null ? www.GetAudioClip(threeD, stream, audioType) : null;
 			
-			while(www != null && (audioClip != null && !audioClip.isReadyToPlay))
+			while(www != null && !www.isDone && (audioClip != null && !audioClip.isReadyToPlay))
 			{
 				DownloadProgress();
 				yield return null;
@@ -82,8 +82,9 @@ public class AudioDownload : Download
 
 	protected override void DownloadCompleted ()
 	{
-		// Fetches the clip again, replacing the one taken during streaming.
-		audioClip = www.GetAudioClip(threeD, stream, audioType);
+		// Keeps the clip taken during streaming; a whole download fetches it here.
+		if(audioClip == null)
+			audioClip = www.GetAudioClip(threeD, stream, audioType);
 		
 		base.DownloadCompleted ();
 

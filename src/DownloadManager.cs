@@ -70,9 +70,10 @@ public class DownloadManager : MonoBehaviour
 	{
 		currentQueueIndex = 0;
 		downloadCount = 0;
-		// Clearing the list also drops the main queue, so Reset alone leaves AddDownload pointing
-		// at a queue that CheckNextDownload no longer sees.
 		queues.Clear();
+		// The main queue stays in the list, so AddDownload still reaches CheckNextDownload.
+		if(mainQueue != null)
+			queues.Add(mainQueue);
 	}
 	
 	public void AddDownload(Download download)

@@ -22,7 +22,7 @@ public class HTTPGet : Download
 		}
 		public string GetString( )
 		{
-			return key+"="+value;
+			return System.Uri.EscapeDataString(key)+"="+System.Uri.EscapeDataString(value);
 		}
 	}
 	
@@ -58,13 +58,12 @@ public class HTTPGet : Download
 	
 	protected override void BuildWWW()
 	{
-		// Values are joined without URL encoding, and the query is appended to url each time a
-		// request is built.
-		url = url + "?" + string.Join( "&", fields.Select(f => f.GetString()).ToArray() );
+		// The query is built on url each time, so a new start sends the same request.
+		string requestUrl = url + "?" + string.Join( "&", fields.Select(f => f.GetString()).ToArray() );
 		
 		if( string.IsNullOrEmpty(sessionCookie) )
 		{
-			www = new WWW(url);
+			www = new WWW(requestUrl);
 		}
 		else	//send the sessionCookie
 		{
@@ -82,7 +81,7 @@ public class HTTPGet : Download
 			
 			byte[] rawData = form.data;
 			
-			www = new WWW(url, rawData, headers);
+			www = new WWW(requestUrl, rawData, headers);
 		}
 	}
 	

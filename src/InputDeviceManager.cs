@@ -39,10 +39,9 @@ public static class InputDeviceManager
         // Splits at the first dot only, so "Keyboard.A.Up" becomes device "Keyboard" and pin
         // "A.Up".
         string[] deviceCommand = command.Split (".".ToCharArray (), 2);
-        if (inputDevices.ContainsKey (deviceCommand[0]))
+        // A command with no dot names no pin.
+        if (deviceCommand.Length == 2 && inputDevices.ContainsKey (deviceCommand[0]))
         {
-            // A command with no dot leaves a single element here, and indexing the second element
-            // throws.
             return inputDevices [deviceCommand [0]].GetDevicePin(deviceCommand[1]);
         }
         return null;

@@ -20,8 +20,13 @@ public static class InputManager
         foreach (XmlElement eventNode in eventNodes)
         {
             string iEventName = eventNode.GetAttribute("name");
-            // A duplicate name overwrites the earlier entry, so the last definition wins.
-            inputEvents[iEventName] = new InputEvent (iEventName, IEvaluableParser.Parse( eventNode ) );
+            // A duplicate name overwrites the earlier entry, so the last definition wins; an event
+            // whose condition fails to parse is left out.
+            IEvaluable condition = IEvaluableParser.Parse( eventNode );
+            if (condition != null)
+            {
+                inputEvents[iEventName] = new InputEvent (iEventName, condition );
+            }
         }
         #endregion
 

@@ -51,9 +51,9 @@ public class KeyboardDevice : InputDevice
                 inputPins[keyCode + ".Up"].Value = Input.GetKeyUp(parsedKeyCode) ? 1 : 0;
                 inputPins[keyCode + ".Down"].Value = Input.GetKeyDown(parsedKeyCode) ? 1 : 0;
                 
-                //Adding all "KeyCode.Up" pin value in "AnyKey.Up" avoiding duplicate keys
-                inputPins["AnyKey.Up"].Value = (inputPins["AnyKey.Up"].Value +
-                                                inputPins[keyCode + ".Up"].Value) % 2;
+                //Any "KeyCode.Up" pin at 1 sets "AnyKey.Up", however many keys are released
+                inputPins["AnyKey.Up"].Value = Mathf.Max(inputPins["AnyKey.Up"].Value,
+                                                inputPins[keyCode + ".Up"].Value);
             }
         }
         inputPins["AnyKey"].Value = Input.anyKey ? 1 : 0;

@@ -22,6 +22,7 @@ public class NGUIAnimationProperty : MonoBehaviour {
 		property = widget.GetType().GetProperty(propertyName);
 		if (property == null) {
 			Debug.LogError ("Property '" + propertyName + "' not found" );
+			enabled = false;
 		}
 	}
 	

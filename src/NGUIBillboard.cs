@@ -56,6 +56,10 @@ public class NGUIBillboard : MonoBehaviour
 			// Checks ten times per second, with the first check almost at once.
 			InvokeRepeating("CheckVisibility", 0.001f, 0.1f);
 		}
+		else
+		{
+			OnVisibilityChange(true);
+		}
 	}
 	
 	void OnDisable ()
@@ -66,7 +70,7 @@ public class NGUIBillboard : MonoBehaviour
 	void CheckVisibility ()
 	{
 		float distance = 0f;
-		if (animateScale)
+		if (animateScale && target != null)
 		{
 			distance = Vector3.Distance(Camera.main.transform.position, target.transform.position);
 			

@@ -12,6 +12,8 @@ public class NGUIStretchArea : MonoBehaviour {
 	private UITexture uiTexture;
 	private UISprite uiSprite;
 	private Transform mTrans;
+	private Material material;
+	private float spriteRatio;
 
 	void OnEnable()
 	{
@@ -29,6 +31,11 @@ public class NGUIStretchArea : MonoBehaviour {
 		}
 		if (mTrans == null)
 		mTrans = transform;
+		// The UVs are set on a copy, so other widgets sharing the material or atlas are left alone.
+		if (material == null) {
+			UIWidget widget = uiTexture ? (UIWidget)uiTexture : uiSprite;
+			widget.material = material = Instantiate(widget.material) as Material;
+		}
 		
 		float w = width;
 		float h = height;
@@ -51,7 +58,11 @@ public class NGUIStretchArea : MonoBehaviour {
 		if (uiTexture) {
 			initialRatio = (float)uiTexture.mainTexture.width / uiTexture.mainTexture.height;
 		} else {
-			initialRatio = uiSprite.cachedTransform.localScale.x / uiSprite.cachedTransform.localScale.y;
+			// Read once, before this script sets the scale to the area.
+			if (spriteRatio == 0) {
+				spriteRatio = uiSprite.cachedTransform.localScale.x / uiSprite.cachedTransform.localScale.y;
+			}
+			initialRatio = spriteRatio;
 		}
 		float screenAview = w / h;
 		
@@ -105,5 +116,10 @@ public class NGUIStretchArea : MonoBehaviour {
 		}
 		
 		mTrans.localScale = s;
+	}
+	
+	void OnDestroy ()
+	{
+		Destroy(material);
 	}
 }

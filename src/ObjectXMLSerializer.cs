@@ -61,8 +61,8 @@ public static class ObjectXMLSerializer<T> where T : class
 	{
 		T obj = null;
 
-		// OpenOrCreate on a missing path creates an empty file, and deserializing it then throws.
-		using ( FileStream file = new FileStream( path, FileMode.OpenOrCreate ) )
+		// A missing path throws FileNotFoundException, and no file is created.
+		using ( FileStream file = new FileStream( path, FileMode.Open ) )
 		{
 			BinaryFormatter bivFormatter = new BinaryFormatter();
 			obj = bivFormatter.Deserialize( file ) as T;
@@ -87,9 +87,8 @@ public static class ObjectXMLSerializer<T> where T : class
 
 	private static void SaveToBinaryFormat( T serializableObject, string path )
 	{
-		// OpenOrCreate does not truncate, so a shorter payload leaves old trailing bytes in the
-		// file.
-		using ( FileStream file = new FileStream( path, FileMode.OpenOrCreate ) )
+		// Create truncates an existing file, so no old trailing bytes are left.
+		using ( FileStream file = new FileStream( path, FileMode.Create ) )
 		{
 			BinaryFormatter binFormatter = new BinaryFormatter();
 			binFormatter.Serialize( file, serializableObject );

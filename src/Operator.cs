@@ -16,14 +16,18 @@ public abstract class Operator : IEvaluable
         XmlNodeList eventSourceList = operationNode.SelectNodes( "event_source" );
         foreach ( XmlElement eventSourceNode in eventSourceList )
         {
-            // A child that fails to parse is added as null and throws when evaluated.
             evaluations.Add (InputEventSource.Parse (eventSourceNode));
         }
 
         XmlNodeList operatorNodeList = operationNode.SelectNodes( "operator" );
         foreach ( XmlElement operationChildNode in operatorNodeList )
         {
-            evaluations.Add (Parse (operationChildNode));
+            // A child operator that fails to parse is left out, as Parse has warned of it.
+            Operator child = Parse (operationChildNode);
+            if (child != null)
+            {
+                evaluations.Add (child);
+            }
         }
     }
 

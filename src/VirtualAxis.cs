@@ -52,6 +52,7 @@ public class VirtualAxis
             if ( ! float.TryParse (sens, out sensitivity)) 
             {
                 Debug.LogWarning ("Wrong sensitivity value: " + sens);
+                sensitivity = Mathf.Infinity;
             }      
         }
         if (xmlNode.HasAttribute ("gravity"))

@@ -23,8 +23,9 @@ public class DownloadTests {
 		XmlDownload xml = new XmlDownload( Url( "plants.xml" ) ), rawXml = new XmlDownload( Url( "plants.xml" ), false );
 		FileDownload file = new FileDownload( Url( "config.xml" ) ), missing = new FileDownload( Url( "gone.xml" ) );
 		AudioDownload streamed = new AudioDownload( Url( "sounds/en/3.mp3" ), false, true, AudioType.MPEG ), whole = new AudioDownload( Url( "sounds/es/3.mp3" ), false, false, AudioType.MPEG );
+		AudioDownload lost = new AudioDownload( Url( "sounds/en/gone.mp3" ), false, true, AudioType.MPEG );
 		AssetBundleDownload bundle = new AssetBundleDownload( Url( "poll.xml" ) ), cached = new AssetBundleDownload( Url( "texts.xml" ), AssetBundleDownload.Type.Cached, 1 );
-		foreach( Download download in new Download[] { texture, xml, rawXml, file, missing, streamed, whole, bundle, cached } ) queue.AddDownload( download );
+		foreach( Download download in new Download[] { texture, xml, rawXml, file, missing, streamed, whole, lost, bundle, cached } ) queue.AddDownload( download );
 		List<object> results = new List<object>();
 		List<float> progress = new List<float>();
 		List<string> errors = new List<string>();
@@ -43,8 +44,9 @@ public class DownloadTests {
 		queue.Start();
 		Engine.Run( 2 );
 		Assert.Equal( new object[] { "80x60", "Todo el jardín", "Todo el jardín", true, "3.mp3True", "3.mp3True", true, true }, results );
-		Assert.Equal( new[] { missing.Url }, errors );
-		Assert.Equal( Enumerable.Range( 0, 10 ).Select( i => i / 9f ), progress.Distinct() );
+		// A streamed clip that fails never gets ready to play: its error ends it all the same.
+		Assert.Equal( new[] { missing.Url, lost.Url }, errors );
+		Assert.Equal( Enumerable.Range( 0, 11 ).Select( i => i / 10f ), progress.Distinct() );
 		Assert.Equal( 1, completed );
 	}
 
@@ -68,8 +70,14 @@ public class DownloadTests {
 		alone.OnCompleted += sender => order.Add( "m" );
 		alone.Start();
 		Engine.Run( 1 );
+		// After a Reset the main queue still takes and starts downloads.
+		DownloadManager.Instance.Reset();
+		FileDownload after = new FileDownload( Url( "config.xml" ) );
+		after.OnCompleted += sender => order.Add( "r" );
+		after.Start();
+		Engine.Run( 1 );
 		// Each queue or download added starts the first pending one: f1, f2, h2 (High first), h1; then m (the main queue leads the Normal ones), s1, s2.
-		Assert.Equal( new[] { "f1", "f2", "h2", "h1", "m", "s1", "s2" }, order );
+		Assert.Equal( new[] { "f1", "f2", "h2", "h1", "m", "s1", "s2", "r" }, order );
 		Assert.Equal( new[] { 1, 1, 1 }, completed );
 	}
 
@@ -102,7 +110,7 @@ public class DownloadTests {
 			listener.Prefixes.Add( url );
 			listener.Start();
 			Task server = Task.Run( () => {
-				for( int i = 0; i < 2; i++ ) {
+				for( int i = 0; i < 3; i++ ) {
 					HttpListenerContext context = listener.GetContext();
 					string body = new StreamReader( context.Request.InputStream, Encoding.Latin1 ).ReadToEnd();
 					arrived.Add( context.Request.Url.AbsolutePath + " " + context.Request.QueryString["plant"] + "," + context.Request.QueryString["part"] + " " + context.Request.Headers["Cookie"] + " " + body );
@@ -113,7 +121,7 @@ public class DownloadTests {
 			HTTPGet get = cookie == null ? new HTTPGet( url + "get" ) : new HTTPGet( url + "get", cookie );
 			HTTPPost post = cookie == null ? new HTTPPost( url + "post" ) : new HTTPPost( url + "post", cookie );
 			string replies = "";
-			get.AddField( "plant", "rosa canina" );
+			get.AddField( "plant", "rosa canina & co=1" );
 			get.AddField( "part", "hip" );
 			get.OnHTTPGetCompleted += ( sender, response ) => replies += response;
 			post.AddField( "plant", "agave" );
@@ -122,10 +130,14 @@ public class DownloadTests {
 			get.Start();
 			post.Start();
 			Engine.Run( 0.5f );
+			// A new start sends the same request again.
+			get.Start();
+			Engine.Run( 0.5f );
 			await server.WaitAsync( TimeSpan.FromSeconds( 10 ) );
-			Assert.Equal( "reply0reply1", replies );
+			Assert.Equal( "reply0reply1reply2", replies );
 		}
-		Assert.StartsWith( "/get rosa canina,hip " + cookie + " ", arrived[0] );
+		Assert.StartsWith( "/get rosa canina & co=1,hip " + cookie + " ", arrived[0] );
+		Assert.Equal( arrived[0], arrived[2] );
 		Assert.StartsWith( "/post , " + cookie + " ", arrived[1] );
 		Assert.Contains( "agave", arrived[1] );
 		Assert.Contains( "name=\"photo\"; filename=\"photo.jpg\"", arrived[1] );

@@ -185,12 +185,13 @@ public class InputTests {
 		Host.Reset();
 		string log = Host.Console( () => Load( @"<inputconfig><events>
 			<event name='typo'><event_source input='Keyboard.Nope'/></event>
+			<event name='empty'/>
 			<event name='ok'><event_source input='Keyboard.A'/></event>
 		</events><axes>
 			<axis name='lost'><analogic_source input='Pad.X'/><digital_source/></axis>
 			<axis name='ok'><digital_source positive='Keyboard.A'/></axis>
 		</axes></inputconfig>" ) );
-		foreach( string reported in new[] { "Pin not found: Keyboard.Nope", "Pin not found: Pad.X", "no positive or negative" } )
+		foreach( string reported in new[] { "Pin not found: Keyboard.Nope", "Pin not found: Pad.X", "no positive or negative", "Error parsing an IEvaluable" } )
 			Assert.Contains( reported, log );
 		Engine.SetKey( KeyCode.A, true );
 		Step();

@@ -89,10 +89,11 @@ public class TimerTests {
 		double ahead = ( new TimeSpan( clock.Hour, clock.Minute, clock.Second ) - now ).TotalSeconds;
 		Assert.InRange( ( ahead + 86400 ) % 86400, 0, 3 );
 		clock = ShownClock( out labels, out hands );
-		clock.Init( 9, 0, 58 );
+		clock.Init( 9, 30, 58 );
 		Engine.Run( 1.05f );
-		Assert.Equal( new[] { "9", "0", "59" }, Array.ConvertAll( labels, label => label.text ) );
-		Assert.Equal( new[] { -270f, 0f, -354f }, Array.ConvertAll( hands, hand => hand.transform.localRotation.eulerAngles.z ) );
+		Assert.Equal( new[] { "9", "30", "59" }, Array.ConvertAll( labels, label => label.text ) );
+		// The hour hand moves on with the minutes: half past nine is 285 degrees.
+		Assert.Equal( new[] { -285f, -180f, -354f }, Array.ConvertAll( hands, hand => hand.transform.localRotation.eulerAngles.z ) );
 	}
 
 	[Fact]

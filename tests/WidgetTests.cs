@@ -46,6 +46,17 @@ public class WidgetTests {
 		Engine.Run( 0.2f );
 		Assert.False( label.enabled );
 		Kit.Near( 2640, sign.transform.position.x );
+		// A lost target hides the label; without the visibility check the label shows from the start.
+		billboard.target = null;
+		Assert.DoesNotContain( "Exception", Host.Console( () => Engine.Run( 0.2f ) ) );
+		Assert.False( label.enabled );
+		GameObject plain = new GameObject( "plain" );
+		UILabel plainLabel = new GameObject( "text" ).AddComponent<UILabel>();
+		plainLabel.transform.parent = plain.transform;
+		plain.SetActive( false );
+		plain.AddComponent<NGUIBillboard>().checkVisibility = false;
+		plain.SetActive( true );
+		Assert.True( plainLabel.enabled );
 	}
 
 	[Theory]
@@ -68,6 +79,28 @@ public class WidgetTests {
 		Kit.Near( new Vector3( x, y, 1 ), go.transform.localScale );
 		Assert.Equal( new Vector2( u, v ), texture.material.mainTextureScale );
 		Assert.Equal( new Vector2( du, dv ), texture.material.mainTextureOffset );
+	}
+
+	// A sprite is cropped from the size it had, on a copy of its atlas's material.
+	[Fact]
+	public void NGUIStretchAreaCropsASpriteOnItsOwnMaterial() {
+		Host.Reset();
+		Material atlas = new Material();
+		UISprite other = new GameObject( "other" ).AddComponent<UISprite>();
+		other.material = atlas;
+		GameObject go = new GameObject( "picture" );
+		go.transform.localScale = new Vector3( 100, 100, 1 );
+		UISprite sprite = go.AddComponent<UISprite>();
+		sprite.material = atlas;
+		NGUIStretchArea area = go.AddComponent<NGUIStretchArea>();
+		area.scaleMode = ScaleMode.ScaleAndCrop;
+		area.width = 400;
+		area.height = 200;
+		Engine.Run( 0.1f );
+		Assert.Equal( new Vector2( 1, 0.5f ), sprite.material.mainTextureScale );
+		Assert.Equal( new Vector2( 0, 0.25f ), sprite.material.mainTextureOffset );
+		Assert.Same( atlas, other.material );
+		Assert.Equal( Vector2.one, atlas.mainTextureScale );
 	}
 
 	[Fact]

@@ -88,7 +88,7 @@ namespace UnityEngine {
 
 		public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) {
 			string path = url.Split('?', '#')[0];
-			return new AudioClip(path.Substring(path.LastIndexOf('/') + 1), data, isDone);
+			return new AudioClip(path.Substring(path.LastIndexOf('/') + 1), data, isDone && error == null);
 		}
 
 		public void Dispose() {
