@@ -177,6 +177,7 @@ public class CardImage : MonoBehaviour {
 	}
 	
 	public void Destroy() {
+		UnityEngine.Object.Destroy(image.material);
 		UnityEngine.Object.Destroy(gameObject);
 	}
 }

@@ -66,6 +66,7 @@ public class ListPlant : MonoBehaviour {
 		
 		plant.UnloadImages();
 		
+		Destroy(image.material);
 		Destroy(gameObject);
 	}
 }

@@ -275,9 +275,10 @@ public class ListScreen : MonoBehaviour {
 		if (index != currentCategory) {
 			CarruselDirection direction;
 
-			// Compare if next next's click e.g. currentCategory = 2, click = 5
-			// ... 1 2 3 4 5 6 7 8 9 ...
-			if (index > currentCategory && Math.Abs(index - currentCategory) <= 2 || currentCategory >= categoriesGo.Count - 2 && index <= 1) {
+			// Compare if next next's click, counting across the wrap point e.g. currentCategory = 3,
+			// click = 0 of 5
+			// ... 1 2 3 4 0 1 ...
+			if ((index - currentCategory + categoriesGo.Count) % categoriesGo.Count <= 2) {
 				direction = CarruselDirection.Left;
 			} else {
 				direction = CarruselDirection.Right;

@@ -132,6 +132,7 @@ public class MapScreen : MonoBehaviour {
 
 		title.transform.localPosition = titleHidePos;
 		SetScale(1);
+		draggableScale.state = MapScaler.State.Normal;
 		
 		Tween.MoveTo(title,
 			Vector3.zero,

@@ -131,6 +131,8 @@ public class SoundDownloadScreen : MonoBehaviour {
 	}
 	
 	void OnSoundsDownloaded() {
+		SoundManager.Instance.OnSoundsDownloaded -= OnSoundsDownloaded;
+		SoundManager.Instance.OnSoundsDownloadProgress -= OnSoundDownloadProgress;
 		Tween.ValueTo(gameObject,
 			1, 0,
 			1,

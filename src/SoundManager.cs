@@ -43,6 +43,10 @@ public class SoundManager : MonoBehaviour {
 		TTS.Init();
 	}
 
+	void OnDestroy () {
+		TTS.OnError -= OnTTSError;
+	}
+
 	void OnTTSError(TTS.Error message){
 		Debug.Log(message);
 	}
@@ -73,8 +77,7 @@ public class SoundManager : MonoBehaviour {
 			foreach(Plant p in DataManager.Instance.Plants){
 				filesToDownload.Add (p.Id+".mp3");
 			}
-			// currentDownload isn't reset here, so a second call starts from where the last run
-			// stopped.
+			currentDownload = 0;
 			DownloadSound(currentDownload);
 		} else {
 			// This branch calls the event without a null check, so it throws if nobody has

@@ -149,7 +149,8 @@ public class AppTests {
 	public void A9_TheListTurnsItsCategoriesSnapsItsPlantsAndOpensTheirCards() {
 		string[] s = Play( MAIN + "tap UI/Main/List; wait 3; tap UI/Help/Back; wait 2; screen; drag UI/List/Plants/Controller 200 0; wait 2; screen; "
 			+ "tap UI/List/Plants/Root/Grid/#0; wait 5; screen; tap UI/Main/Close; wait 4; tap UI/Main/List; wait 4; screen; "
-			+ "drag UI/List/Categories/Controller -200 0; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 5; screen" );
+			+ "drag UI/List/Categories/Controller -200 0; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 3; screen; "
+			+ "tap UI/List/Categories/Root/Grid/1; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 3; tap UI/List/Categories/Root/Grid/2; wait 5; screen" );
 		string plants( string screen ) => string.Join( "\n", screen.Split( '\n' ).Where( l => l.Contains( "Plant(Clone)" ) ) );
 		Assert.Contains( "Grid/2/Label label \"Trees\" 1 @640", s[1] );
 		Assert.Contains( "Grid/1/Label label \"Aromatic herbs\" 0.5", s[1] );
@@ -163,8 +164,10 @@ public class AppTests {
 		Assert.DoesNotContain( "UI/Card/", s[5] );
 		Assert.Contains( "Grid/2/Label label \"Trees\" 1 @640", s[6] );
 		Assert.DoesNotContain( "UI/Card/", s[6] );
-		Assert.Contains( "UI/Sign/Sign/Title label \"Trees\"", s[7] );
-		Assert.Contains( "Description label \"Trees of the Mediterranean", s[7] );
+		// The category left of the centre turns the row right, also when the next ones wrap round.
+		Assert.Contains( "Grid/1/Label label \"Aromatic herbs\" 1 @640", s[7] );
+		Assert.Contains( "UI/Sign/Sign/Title label \"Trees\"", s[8] );
+		Assert.Contains( "Description label \"Trees of the Mediterranean", s[8] );
 	}
 
 	// The Player's drag ends while the carousel still turns, when taps are ignored: a swipe ended later

@@ -97,6 +97,28 @@ public class DataTests {
 		Assert.False( completed );
 	}
 
+	// As AppLoader inits the SoundManager on a language change: the new language's sounds download from the first.
+	[Fact]
+	public void SoundsDownloadAgainFromTheFirstForAnotherLanguage() {
+		string data = Host.Reset();
+		LocaleManager.CurrentLanguage = "en";
+		LoadData();
+		Directory.Delete( Path.Combine( data, "data", "sounds" ), true );
+		SoundManager sounds = new GameObject( "app" ).AddComponent<SoundManager>();
+		sounds.soundsUrl = Host.ServerUrl + "/";
+		int downloaded = 0;
+		sounds.OnSoundsDownloaded += () => downloaded++;
+		foreach( string language in new[] { "en", "es" } ) {
+			LocaleManager.CurrentLanguage = language;
+			sounds.Init();
+			sounds.DownloadSounds();
+			Engine.Run( 2 );
+			Assert.Equal( Directory.GetFiles( Path.Combine( Host.Server, "sounds", language ) ).Select( Path.GetFileName ).OrderBy( f => f ),
+				Directory.GetFiles( Path.Combine( data, "data", "sounds", language ) ).Select( Path.GetFileName ).OrderBy( f => f ) );
+		}
+		Assert.Equal( 2, downloaded );
+	}
+
 	[Fact]
 	public void TextsAndXmlStringsFollowTheCurrentLanguage() {
 		Host.Reset();
