@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Runtime.InteropServices;
 using UnityEngine;
 
 /// <summary>
@@ -9,12 +8,12 @@ using UnityEngine;
 public class Tween
 {
 	public static string AudioTo(GameObject target, AudioSource audioSource,
-		[Optional, DefaultParameterValue(1f)]		float volume,
-		[Optional, DefaultParameterValue(1f)]		float pitch,
-		[Optional, DefaultParameterValue(1f)]		float time,	
-		[Optional, DefaultParameterValue(0.0f)]		float delay,	
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float volume = 1f,
+						float pitch = 1f,
+						float time = 1f,
+						float delay = 0.0f,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -70,10 +69,10 @@ public class Tween
 	/// same as in AudioTo.
 	/// </summary>
 	public static string FadeTo(GameObject target, float alpha,
-		[Optional, DefaultParameterValue(1f)]	float time,
-		[Optional, DefaultParameterValue(0f)]	float delay,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float delay = 0f,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null,	 string onComplete = "")
@@ -113,11 +112,11 @@ public class Tween
 	/// is sent to iTween.
 	/// </summary>
 	public static string LookTo(GameObject target, Vector3 lookTarget,
-		[Optional, DefaultParameterValue(1f)]	float time,
-		[Optional, DefaultParameterValue(0f)]	float speed,
-		[Optional, DefaultParameterValue(0f)]	float delay,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null, string onStart = "",
 						GameObject onUpdateTarget = null, string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -163,12 +162,12 @@ public class Tween
 	/// the parent's space rather than world space.
 	/// </summary>
 	public static string MoveTo(GameObject target, Vector3 position,
-		[Optional, DefaultParameterValue(1f)]		float time,
-		[Optional, DefaultParameterValue(0f)]		float speed,
-		[Optional, DefaultParameterValue(0f)]		float delay,
-		[Optional, DefaultParameterValue(true)]		bool isLocal,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						bool isLocal = true,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -213,12 +212,12 @@ public class Tween
 	/// Transform object as the destination.
 	/// </summary>
 	public static string MoveTo(GameObject target, Transform position,
-		[Optional, DefaultParameterValue(1f)]	float time,
-		[Optional, DefaultParameterValue(0f)]	float speed,
-		[Optional, DefaultParameterValue(0f)]	float delay,
-		[Optional, DefaultParameterValue(true)]	bool isLocal,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						bool isLocal = true,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null, string onStart = "",
 						GameObject onUpdateTarget = null, string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -259,12 +258,12 @@ public class Tween
 	}
 
 	public static string RotateTo(GameObject target, Vector3 rotation,
-		[Optional, DefaultParameterValue(1f)]		float time,
-		[Optional, DefaultParameterValue(0f)]		float speed,
-		[Optional, DefaultParameterValue(0f)]		float delay,
-		[Optional, DefaultParameterValue(true)]		bool isLocal,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						bool isLocal = true,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -309,12 +308,12 @@ public class Tween
 	/// read from it.
 	/// </summary>
 	public static string RotateTo(GameObject target, Transform rotation,
-		[Optional, DefaultParameterValue(1f)]	float time,
-		[Optional, DefaultParameterValue(0f)]	float speed,
-		[Optional, DefaultParameterValue(0f)]	float delay,
-		[Optional, DefaultParameterValue(true)]	bool isLocal,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						bool isLocal = true,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null, string onStart = "",
 						GameObject onUpdateTarget = null, string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -354,12 +353,12 @@ public class Tween
 	}
 
 	public static string ScaleTo(GameObject target, Vector3 scale,
-		[Optional, DefaultParameterValue(1f)]		float time,
-		[Optional, DefaultParameterValue(0f)]		float speed,
-		[Optional, DefaultParameterValue(0f)]		float delay,
-		[Optional, DefaultParameterValue(true)]		bool isLocal,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						bool isLocal = true,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -403,12 +402,12 @@ public class Tween
 	/// arguments pass through unchanged to the Vector3 overload, which also builds the id.
 	/// </summary>
 	public static string ScaleTo(GameObject target, float scale,
-		[Optional, DefaultParameterValue(1f)]		float time,
-		[Optional, DefaultParameterValue(0f)]		float speed,
-		[Optional, DefaultParameterValue(0f)]		float delay,
-		[Optional, DefaultParameterValue(true)]		bool isLocal,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						bool isLocal = true,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -422,12 +421,12 @@ public class Tween
 	/// destination.
 	/// </summary>
 	public static string ScaleTo(GameObject target, Transform scale,
-		[Optional, DefaultParameterValue(1f)]		float time,
-		[Optional, DefaultParameterValue(0f)]		float speed,
-		[Optional, DefaultParameterValue(0f)]		float delay,
-		[Optional, DefaultParameterValue(true)]		bool isLocal,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						bool isLocal = true,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -471,11 +470,11 @@ public class Tween
 	/// so without onUpdate the tween runs with nothing to receive it.
 	/// </summary>
 	public static string ValueTo(GameObject target, float from, float to,
-		[Optional, DefaultParameterValue(1f)]	float time,
-		[Optional, DefaultParameterValue(0f)]	float speed,
-		[Optional, DefaultParameterValue(0f)]	float delay,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -519,11 +518,11 @@ public class Tween
 	/// "to".
 	/// </summary>
 	public static string ValueTo(GameObject target, Vector2 from, Vector2 to,
-		[Optional, DefaultParameterValue(1f)]	float time,
-		[Optional, DefaultParameterValue(0f)]	float speed,
-		[Optional, DefaultParameterValue(0f)]	float delay,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
@@ -567,11 +566,11 @@ public class Tween
 	/// </summary>
 	public static string ValueTo(GameObject target,
 		Vector3 from, Vector3 to,
-		[Optional, DefaultParameterValue(1f)]	float time,
-		[Optional, DefaultParameterValue(0f)]	float speed,
-		[Optional, DefaultParameterValue(0f)]	float delay,
-		[Optional, DefaultParameterValue(iTween.LoopType.none)] iTween.LoopType loopType,
-		[Optional, DefaultParameterValue(iTween.EaseType.linear)] iTween.EaseType easeType,
+						float time = 1f,
+						float speed = 0f,
+						float delay = 0f,
+						iTween.LoopType loopType = iTween.LoopType.none,
+						iTween.EaseType easeType = iTween.EaseType.linear,
 						GameObject onStartTarget = null,	 string onStart = "",
 						GameObject onUpdateTarget = null,	 string onUpdate = "",
 						GameObject onCompleteTarget = null, string onComplete = "")
