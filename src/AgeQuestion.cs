@@ -55,7 +55,7 @@ public class AgeQuestion : MonoBehaviour {
 
 		Tween.ValueTo(gameObject,
 			0, 1,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadedIn");
@@ -64,7 +64,7 @@ public class AgeQuestion : MonoBehaviour {
 	public void Hide() {
 		Tween.ValueTo(gameObject,
 			1, 0,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadedOut");

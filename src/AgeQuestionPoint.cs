@@ -34,13 +34,13 @@ public class AgeQuestionPoint : MonoBehaviour {
 	
 	public void Select() {
 		if(icon.alpha < 1.0f){
-			TweenAlpha.Begin(this.gameObject, 0.5f, 1.0f);
+			TweenAlpha.Begin(this.gameObject, Constants.PollPointFadeTime, 1.0f);
 		}
 	}
 	
 	public void Unselect(){
 		if(icon.alpha > 0.5f) {
-			TweenAlpha.Begin(this.gameObject, 0.5f, 0.5f);
+			TweenAlpha.Begin(this.gameObject, Constants.PollPointFadeTime, 0.5f);
 		}
 	}
 	

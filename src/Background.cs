@@ -30,7 +30,7 @@ public class Background : MonoBehaviour {
 	
 	public void Fade(BackgroundColor color, float target) {
 		updating = (color == BackgroundColor.Black) ? backgroundBlack : backgroundWhite;
-		Tween.ValueTo(gameObject, updating.alpha, target, 1f, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadeComplete");
+		Tween.ValueTo(gameObject, updating.alpha, target, Constants.FadeTime, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadeComplete");
 	}
 	
 	public void Fade(BackgroundColor color, float target, int depth) {

@@ -224,7 +224,7 @@ public class Card : MonoBehaviour {
 		btnFacebook.Enabled = true;
 		btnTwitter.Enabled = true;
 		
-		Tween.ValueTo(gameObject, 0, 1f, 1f, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnShown");
+		Tween.ValueTo(gameObject, 0, 1f, Constants.FadeTime, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnShown");
 		
 	}
 	
@@ -247,7 +247,7 @@ public class Card : MonoBehaviour {
 			cardImage.Restore();
 		}
 		
-		Tween.ValueTo(gameObject, 1, 0, 1f, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnCardHidden");
+		Tween.ValueTo(gameObject, 1, 0, Constants.FadeTime, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnCardHidden");
 	}
 	
 	// handle the display complete animation

@@ -115,7 +115,7 @@ public class CardImage : MonoBehaviour {
 		scaled = true;
 		
 		// get the target scale
-		float targetScale = 1060 / (back.transform.localScale.y * scaleOffset.transform.localScale.y);
+		float targetScale = Constants.ScaledImageSize / (back.transform.localScale.y * scaleOffset.transform.localScale.y);
 		
 		// position it properly
 		Tween.MoveTo(gameObject, targetPosition, 1, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty);

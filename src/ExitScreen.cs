@@ -27,7 +27,7 @@ public class ExitScreen : MonoBehaviour {
 		btnNo.Enabled 	= true;
 		btnYes.Enabled 	= true;
 		
-		Tween.ScaleTo(gameObject, new Vector3(1.25f, 1.25f, 1f), 1, 0, 0, true, iTween.LoopType.none, iTween.EaseType.easeOutElastic);
+		Tween.ScaleTo(gameObject, new Vector3(1.25f, 1.25f, 1f), Constants.ExitAnimationTime, 0, 0, true, iTween.LoopType.none, iTween.EaseType.easeOutElastic);
 	}
 	
 	// Hides the widget.
@@ -35,6 +35,6 @@ public class ExitScreen : MonoBehaviour {
 		btnNo.Enabled 	= false;
 		btnYes.Enabled 	= false;
 		
-		Tween.ScaleTo(gameObject, Vector3.zero, 1, 0, 0, true, iTween.LoopType.none, iTween.EaseType.easeInElastic);
+		Tween.ScaleTo(gameObject, Vector3.zero, Constants.ExitAnimationTime, 0, 0, true, iTween.LoopType.none, iTween.EaseType.easeInElastic);
 	}
 }

@@ -64,7 +64,7 @@ public class HelpScreen : MonoBehaviour {
 		// The tween runs from 1 - target to target, so 0 fades from fully visible to hidden and 1
 		// fades the other way. Each step calls OnAlphaUpdated and the end calls OnFadedIn or
 		// OnFadedOut by name.
-		Tween.ValueTo(gameObject, 1 - target, target, 1f, 0.0f, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, callbackName);
+		Tween.ValueTo(gameObject, 1 - target, target, Constants.FadeTime, 0.0f, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, callbackName);
 	}
 	
 	private void OnAlphaUpdated(float value) {

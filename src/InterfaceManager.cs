@@ -236,7 +236,7 @@ public class InterfaceManager : MonoBehaviour{
 		screen = Screen.Transitioning;
 		// The black background is raised to depth 2 to cover the screens during the prompt and is
 		// lowered to -1 again once it fades out.
-		back.SetDepth(Background.BackgroundColor.Black,2);
+		back.SetDepth(Background.BackgroundColor.Black,Constants.BlackBackgroundOnTopDepth);
 		// Each fade step subscribes for one OnFaded and removes itself in the handler, so only the
 		// current step reacts to the next fade.
 		back.OnFaded += OnExitBackgroundFadedIn;
@@ -275,7 +275,7 @@ public class InterfaceManager : MonoBehaviour{
 	private void OnExitFadedToExit(){
 		exit.gameObject.SetActiveRecursively(false);
 		back.OnFaded -= OnExitFadedToExit;
-		back.SetDepth(Background.BackgroundColor.Black,-1);
+		back.SetDepth(Background.BackgroundColor.Black,Constants.BlackBackgroundOnBackDepth);
 		
 		back.OnFaded += ShowPoll;
 		back.Fade(Background.BackgroundColor.White,1f);
@@ -287,7 +287,7 @@ public class InterfaceManager : MonoBehaviour{
 		main.ShowHelp();
 		exit.gameObject.SetActiveRecursively(false);
 		back.OnFaded -= OnExitFadedContinue;
-		back.SetDepth(Background.BackgroundColor.Black,-1);
+		back.SetDepth(Background.BackgroundColor.Black,Constants.BlackBackgroundOnBackDepth);
 		// Only Pro returns to tracking on the main screen; the other version reopens the list.
 		if(AppLogic.Instance.version == AppLogic.AppVersion.Pro){
 			screen = Screen.Main;

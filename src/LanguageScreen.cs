@@ -55,7 +55,7 @@ public class LanguageScreen : MonoBehaviour {
 		
 		string callbackName = target == 0 ? "OnFadedOut" : "OnFadedIn";
 		
-		Tween.ValueTo(gameObject, 1 - target, target, 1f, 0.0f, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, callbackName);
+		Tween.ValueTo(gameObject, 1 - target, target, Constants.FadeTime, 0.0f, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, callbackName);
 	}
 	
 	private void OnAlphaUpdated(float value) {

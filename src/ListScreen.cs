@@ -94,7 +94,7 @@ public class ListScreen : MonoBehaviour {
 		// loaded.
 		progressTimer = gameObject.AddComponent<Timer>();
 		progressTimer.startAutomatically = false;
-		progressTimer.repeatRate = 0.2f;
+		progressTimer.repeatRate = Constants.LoadingProgressTime;
 	}
 
 	private void OnProgressTimer() {
@@ -131,7 +131,7 @@ public class ListScreen : MonoBehaviour {
 		// Plants stay invisible at zero scale until OnPlantLoaded finishes the whole category.
 		this.plants.transform.localScale = Vector3.zero;
 		// Plant loading starts only after the title animation ends, in OnCartelShown.
-		Tween.MoveTo(title, Vector3.zero, 1f, 0f, 0f, true, iTween.LoopType.none, iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, gameObject, "OnCartelShown");
+		Tween.MoveTo(title, Vector3.zero, Constants.ListScreenAnimationTime, 0f, 0f, true, iTween.LoopType.none, iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, gameObject, "OnCartelShown");
 	}
 
 	private void OnCartelShown() {
@@ -159,15 +159,15 @@ public class ListScreen : MonoBehaviour {
 
 		float offsetCategoriesX = (categoriesGo.Count / 2 + 2) * categories.cellWidth * this.categoriesRoot.transform.localScale.x;
 
-		Tween.MoveTo(categoriesRoot, new Vector3(offsetCategoriesX, 0f, 0f), 1f, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
+		Tween.MoveTo(categoriesRoot, new Vector3(offsetCategoriesX, 0f, 0f), Constants.ListScreenAnimationTime, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
 
 		// Slides plants out by half their count plus three cells, based on the currently loaded
 		// plants.
 		float offsetPlantsX = -(categoryPlants.Count / 2 + 3) * plants.cellWidth;
 
-		Tween.MoveTo(plantsRoot, new Vector3(offsetPlantsX, 0f, 0f), 1f, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
+		Tween.MoveTo(plantsRoot, new Vector3(offsetPlantsX, 0f, 0f), Constants.ListScreenAnimationTime, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
 
-		Tween.MoveTo(title, new Vector3(0f, 175f), 1f, 0f, 0f, true, iTween.LoopType.none, iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, gameObject, "OnScreenHidden");
+		Tween.MoveTo(title, new Vector3(0f, 175f), Constants.ListScreenAnimationTime, 0f, 0f, true, iTween.LoopType.none, iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, gameObject, "OnScreenHidden");
 	}
 
 	private void OnScreenHidden() {
@@ -177,7 +177,7 @@ public class ListScreen : MonoBehaviour {
 	}
 
 	private void ShowInterface() {
-		Tween.MoveTo(categoriesRoot, Vector3.zero, 1f, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
+		Tween.MoveTo(categoriesRoot, Vector3.zero, Constants.ListScreenAnimationTime, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
 	}
 
 	#region Categories methods
@@ -197,7 +197,7 @@ public class ListScreen : MonoBehaviour {
 			plantsCarrouselController.Enabled = false;
 			// categoriesGo.Count / 2 is always the centred item, since swaps rotate the list
 			// rather than move the grid's focus.
-			TweenAlpha.Begin(categoriesGo[categoriesGo.Count / 2], 0.5f, 0.5f);
+			TweenAlpha.Begin(categoriesGo[categoriesGo.Count / 2], Constants.CarrouselAnimationTime, 0.5f);
 
 			progressLabel.alpha = 1f;
 			progressSprite.alpha = 1f;
@@ -216,8 +216,8 @@ public class ListScreen : MonoBehaviour {
 			}
 
 			float offset = ((direction == CarruselDirection.Left ? -categories.cellWidth : categories.cellWidth) * ammount);
-			Tween.MoveTo(categories.gameObject, categories.transform.localPosition + new Vector3(offset, 0, 0), 0.5f, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, gameObject, "OnDragEnded");
-			TweenAlpha.Begin(categoriesGo[categoriesGo.Count / 2], 0.5f, 1);
+			Tween.MoveTo(categories.gameObject, categories.transform.localPosition + new Vector3(offset, 0, 0), Constants.CarrouselAnimationTime, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, gameObject, "OnDragEnded");
+			TweenAlpha.Begin(categoriesGo[categoriesGo.Count / 2], Constants.CarrouselAnimationTime, 1);
 		}
 	}
 
@@ -342,7 +342,7 @@ public class ListScreen : MonoBehaviour {
 			}
 		}
 
-		Tween.MoveTo(plants.gameObject, new Vector3(offset, 0, 0), 0.5f, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
+		Tween.MoveTo(plants.gameObject, new Vector3(offset, 0, 0), Constants.CarrouselAnimationTime, 0, 0, true, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
 		// Keeps the controller's accumulated drag in step with the snap applied here.
 		plantsCarrouselController.AddDelta(offset - plants.transform.localPosition.x);
 	}
@@ -412,7 +412,7 @@ public class ListScreen : MonoBehaviour {
 		// Load the next plant
 		if (categoryPlants.Count == list[currentCategory].Plants.Count) {
 			// Below 7 items the looping row would show gaps, so copies are added.
-			if (clonePlants && categoryPlants.Count < 7) {
+			if (clonePlants && categoryPlants.Count < Constants.ListCloneLimit) {
 				// We have to clone the plants to have infinite scroll
 				ClonePlants();
 			}
@@ -437,7 +437,7 @@ public class ListScreen : MonoBehaviour {
 
 	private void ClonePlants() {
 		// Integer copies of the original set, e.g. 3 plants gives 2 copies and 9 items in total.
-		int clones = 7 / categoryPlants.Count;
+		int clones = Constants.ListCloneLimit / categoryPlants.Count;
 
 		int t = categoryPlants.Count;
 		for (int k = 0; k < clones; k++) {

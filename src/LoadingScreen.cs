@@ -37,12 +37,12 @@ public class LoadingScreen : MonoBehaviour {
 
 		progressTimer = gameObject.AddComponent<Timer>();
 		progressTimer.startAutomatically = false;
-		progressTimer.repeatRate = 0.2f;
+		progressTimer.repeatRate = Constants.LoadingProgressTime;
 		progressTimer.OnTimer += OnProgressTimer;
 
 		logosTimer = gameObject.AddComponent<Timer>();
 		logosTimer.startAutomatically = false;
-		logosTimer.repeatRate = 3f;
+		logosTimer.repeatRate = Constants.LoadingLogoShowTime;
 		logosTimer.OnTimer += OnLogosTimer;
 
 		StartProgress();
@@ -67,7 +67,7 @@ public class LoadingScreen : MonoBehaviour {
 	}
 
 	private void HideCurrent() {
-		Tween.ValueTo(gameObject, 1f, 0f, 1f, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaChanged", null, "Change");
+		Tween.ValueTo(gameObject, 1f, 0f, Constants.LoadingFadeTime, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaChanged", null, "Change");
 	}
 
 	private void Change() {
@@ -82,9 +82,9 @@ public class LoadingScreen : MonoBehaviour {
 			label.text = texts[current];
 			
 			
-			Tween.ValueTo(gameObject, 0f, 1f, 1f, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaChanged", null, "OnShown");
+			Tween.ValueTo(gameObject, 0f, 1f, Constants.LoadingFadeTime, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaChanged", null, "OnShown");
 		} else {
-            Tween.ValueTo(gameObject, 1f, 0f, 1f, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAllWidgetsAlphaChanged", null, "OnAllHidden");
+            Tween.ValueTo(gameObject, 1f, 0f, Constants.LoadingFadeTime, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAllWidgetsAlphaChanged", null, "OnAllHidden");
 		}
 	}
 

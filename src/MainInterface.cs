@@ -52,7 +52,7 @@ public class MainInterface : MonoBehaviour {
 		if (AppLogic.Instance.version == AppLogic.AppVersion.Pro) {
 			AppLogic.Instance.StartTracking();
 
-			Tween.ValueTo(gameObject, 0, 0.5f, 1f, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnHelpAlphaUpdated", null, string.Empty);
+			Tween.ValueTo(gameObject, 0, 0.5f, Constants.FadeTime, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnHelpAlphaUpdated", null, string.Empty);
 		} else {
 			help.alpha = 0;
 		}
@@ -60,7 +60,7 @@ public class MainInterface : MonoBehaviour {
 
 	public void HideHelp() {
 		if (AppLogic.Instance.version == AppLogic.AppVersion.Pro) {
-			Tween.ValueTo(gameObject, 0.5f, 0, 1f, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnHelpAlphaUpdated", null, string.Empty);
+			Tween.ValueTo(gameObject, 0.5f, 0, Constants.FadeTime, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnHelpAlphaUpdated", null, string.Empty);
 		} else {
 			help.alpha = 0;
 		}
@@ -79,7 +79,7 @@ public class MainInterface : MonoBehaviour {
 	public void FadeTo(int target) {
 		string callback = (target == 0) ? "OnFadedOut" : "OnFadedIn";
 		// Fades from the opposite end; target must be 0 or 1.
-		Tween.ValueTo(gameObject, (1 - target), target, 1f, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, callback);
+		Tween.ValueTo(gameObject, (1 - target), target, Constants.FadeTime, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, callback);
 	}
 
 	private void OnAlphaUpdated(float value) {
@@ -115,7 +115,7 @@ public class MainInterface : MonoBehaviour {
 		// icon.
 		btnList.Enabled = false;
 
-		Tween.ValueTo(gameObject, 1f, 0, 1f, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnModeChangeAlphaUpdated", null, string.Empty);
+		Tween.ValueTo(gameObject, 1f, 0, Constants.FadeTime, 0f, 0f, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnModeChangeAlphaUpdated", null, string.Empty);
 	}
 
 	private void OnModeChangeAlphaUpdated(float value) {

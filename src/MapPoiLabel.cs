@@ -24,7 +24,7 @@ public class MapPoiLabel : MonoBehaviour {
 	private void Start() {
 		timer = gameObject.AddComponent<Timer>();
 		timer.startAutomatically = false;
-		timer.repeatRate = 10;
+		timer.repeatRate = Constants.MapLabelTimer;
 		timer.repeatTimes = 1;
 		timer.OnComplete += OnTimer;
 
@@ -70,7 +70,7 @@ public class MapPoiLabel : MonoBehaviour {
 		this.label.text = text;
 		collider.enabled = true;
 		// The auto-hide countdown starts only once the fade-in completes.
-		Tween.ValueTo(gameObject, 0f, 1f, 1f, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "StartTimer");
+		Tween.ValueTo(gameObject, 0f, 1f, Constants.FadeTime, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "StartTimer");
 	}
 
 	public void Hide(Action onHidden = null) {
@@ -78,7 +78,7 @@ public class MapPoiLabel : MonoBehaviour {
 		StopTimer();
 		OnHidden = onHidden;
 		collider.enabled = false;
-		Tween.ValueTo(gameObject, 1f, 0f, 1f, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnLabelHidden");
+		Tween.ValueTo(gameObject, 1f, 0f, Constants.FadeTime, 0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnLabelHidden");
 	}
 
 	private void OnLabelHidden() {

@@ -37,7 +37,7 @@ public class MapPoiSelectedBehaviour : MonoBehaviour {
 				transform.localScale = Vector3.one + Constants.MapPoiAnimationScale;
 				Tween.ScaleTo(gameObject,
 					Constants.MapPoiAnimationScale,
-					0.5f,
+					Constants.MapPoiAnimationTime,
 					0, 0, true,
 					iTween.LoopType.pingPong,
 					iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);
@@ -63,7 +63,7 @@ public class MapPoiSelectedBehaviour : MonoBehaviour {
 			transform.localScale = Vector3.one + Constants.MapPoiAnimationScale;
 			Tween.ScaleTo(gameObject,
 				Constants.MapPoiAnimationScale,
-				0.5f,
+				Constants.MapPoiAnimationTime,
 				0, 0, true,
 				iTween.LoopType.pingPong,
 				iTween.EaseType.linear, null, string.Empty, null, string.Empty, null, string.Empty);

@@ -136,14 +136,14 @@ public class MapScreen : MonoBehaviour {
 		
 		Tween.MoveTo(title,
 			Vector3.zero,
-			0.5f,
+			Constants.MapAnimationTime,
 			0, 0, true,
 			iTween.LoopType.none,
 			iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, null, string.Empty);
 		
 		Tween.ValueTo(gameObject,
 			0, 1,
-			0.5f,
+			Constants.MapAnimationTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, string.Empty);
@@ -163,14 +163,14 @@ public class MapScreen : MonoBehaviour {
 		
 		Tween.MoveTo(title,
 			titleHidePos,
-			0.5f,
+			Constants.MapAnimationTime,
 			0, 0, true,
 			iTween.LoopType.none,
 			iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, go, "OnHidden");
 		
 		Tween.ValueTo(gameObject,
 			1, 0,
-			0.5f,
+			Constants.MapAnimationTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, string.Empty);

@@ -62,7 +62,7 @@ public class PollScreen : MonoBehaviour {
 		// Timer is created stopped and only spins the progress icon once ShowProgress starts it.
 		progressTimer = gameObject.AddComponent<Timer>();
 		progressTimer.startAutomatically = false;
-		progressTimer.repeatRate = 0.2f;
+		progressTimer.repeatRate = Constants.LoadingProgressTime;
 	}
 	
 	public void Show() {

@@ -50,7 +50,7 @@ public class Question : MonoBehaviour {
 
 		Tween.ValueTo(gameObject,
 			0, 1,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadedIn");

@@ -18,13 +18,13 @@ public class QuestionPoint : MonoBehaviour {
 	public void Select() {
 		// Fades only when dimmer than full, so reselecting does not restart the tween.
 		if(icon.alpha < 1) {
-			TweenAlpha.Begin(gameObject, 0.5f, 1);
+			TweenAlpha.Begin(gameObject, Constants.PollPointFadeTime, 1);
 		}
 	}
 	
 	public void Unselect() {
 		if(icon.alpha > 0.5f) {
-			TweenAlpha.Begin(gameObject, 0.5f, 0.5f);
+			TweenAlpha.Begin(gameObject, Constants.PollPointFadeTime, 0.5f);
 		}
 	}
 	

@@ -56,7 +56,7 @@ public class SoundDownloadScreen : MonoBehaviour {
 	public void Show() {
 		Tween.ValueTo(gameObject,
 			0, 1,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadedIn");
@@ -70,7 +70,7 @@ public class SoundDownloadScreen : MonoBehaviour {
 	void HideAndContinue() {
 		Tween.ValueTo(gameObject,
 			1, 0,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadedOutToContinue");
@@ -79,7 +79,7 @@ public class SoundDownloadScreen : MonoBehaviour {
 	void HideAndDownload() {
 		Tween.ValueTo(gameObject,
 			1, 0,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnFadedOutToDownload");
@@ -109,7 +109,7 @@ public class SoundDownloadScreen : MonoBehaviour {
 	void OnFadedOutToDownload() {
 		Tween.ValueTo(gameObject,
 			0, 1,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnProgressAlphaUpdated", null, "StartDownload");
@@ -119,7 +119,7 @@ public class SoundDownloadScreen : MonoBehaviour {
 		// A new Timer is added for each download.
 		progressTimer = gameObject.AddComponent<Timer>();
 		progressTimer.startAutomatically = false;
-		progressTimer.repeatRate = 0.2f;
+		progressTimer.repeatRate = Constants.LoadingProgressTime;
 		
 		progressTimer.OnTimer += OnProgressTimer;
 		progressTimer.StartTimer();
@@ -135,7 +135,7 @@ public class SoundDownloadScreen : MonoBehaviour {
 		SoundManager.Instance.OnSoundsDownloadProgress -= OnSoundDownloadProgress;
 		Tween.ValueTo(gameObject,
 			1, 0,
-			1,
+			Constants.FadeTime,
 			0, 0,
 			iTween.LoopType.none,
 			iTween.EaseType.linear, null, string.Empty, null, "OnProgressAlphaUpdated", null, "OnFinished");

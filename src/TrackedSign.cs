@@ -75,7 +75,7 @@ public class TrackedSign : MonoBehaviour {
 		iTween.EaseType ease = this.ease;
 		Tween.MoveTo(sign,
 			positionTracked.localPosition,
-			1,
+			Constants.TrackedSignMoveTime,
 			0, 0, true,
 			iTween.LoopType.none,
 			ease, null, string.Empty, null, string.Empty, null, string.Empty);
@@ -92,7 +92,7 @@ public class TrackedSign : MonoBehaviour {
 		iTween.EaseType ease = this.ease;
 		Tween.MoveTo(sign,
 			positionCard.localPosition,
-			1,
+			Constants.TrackedSignMoveTime,
 			0, 0, true,
 			iTween.LoopType.none,
 			ease, null, string.Empty, null, string.Empty, null, string.Empty);
@@ -103,7 +103,7 @@ public class TrackedSign : MonoBehaviour {
 			iTween.EaseType ease = this.ease;
 			Tween.MoveTo(sign,
 				positionCardHidden.localPosition,
-				1,
+				Constants.TrackedSignMoveTime,
 				0, 0, true,
 				iTween.LoopType.none,
 				ease, null, string.Empty, null, string.Empty, gameObject, "GotoInitialPosition");
@@ -112,7 +112,7 @@ public class TrackedSign : MonoBehaviour {
 			iTween.EaseType ease = this.ease;
 			Tween.MoveTo(sign,
 				positionHidden.localPosition,
-				1,
+				Constants.TrackedSignMoveTime,
 				0, 0, true,
 				iTween.LoopType.none,
 				ease, null, string.Empty, null, string.Empty, null, string.Empty);

@@ -54,7 +54,7 @@ public class TwitterMessageScreen : MonoBehaviour {
 
 		Tween.ValueTo(gameObject,
 			0, 1,
-			1,
+			Constants.FadeTime,
 			0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnShown");
 	}
 	
@@ -81,7 +81,7 @@ public class TwitterMessageScreen : MonoBehaviour {
 		
 		Tween.ValueTo(gameObject,
 			1, 0,
-			1,
+			Constants.FadeTime,
 			0, 0, iTween.LoopType.none, iTween.EaseType.linear, null, string.Empty, null, "OnAlphaUpdated", null, "OnHidden");
 	}
 	
