@@ -70,8 +70,8 @@ public class AppLoader : MonoBehaviour {
 		
 		SoundManager.Instance.Init();
 		MobileButtonListener.OnBackPressed += AppLogic.Instance.ui.OnCloseClick;
-		FacebookAndroid.init( (string)Config.Var( "fbAppId" )  );
-		TwitterAndroid.init( (string)Config.Var( "twitterKey" ), (string)Config.Var( "twitterSecret" ) );
+		FacebookAndroid.init( Config.Var( "fbAppId" )  );
+		TwitterAndroid.init( Config.Var( "twitterKey" ), Config.Var( "twitterSecret" ) );
 		if ( OnLoaded != null ) OnLoaded();
 		
 	}

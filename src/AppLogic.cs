@@ -37,7 +37,7 @@ public class AppLogic : MonoBehaviour {
 	/// Lite builds skip AR entirely; Pro starts with tracking stopped until StartTracking.
 	/// </summary>
 	void OnLoaded() {
-		GoogleAnalytics.Instance.Init( (string)Config.Var( "analyticsId" ), (string)Config.Var( "analyticsDomain" ) );
+		GoogleAnalytics.Instance.Init( Config.Var( "analyticsId" ), Config.Var( "analyticsDomain" ) );
 		if( version == AppVersion.Pro ) {
 			ar.Init();
 			ar.Tracking = false;

@@ -137,7 +137,7 @@ public class Card : MonoBehaviour {
 			// with 3 it moves to -200.
 			float offset = images.Count % 2 == 0 ? this.images.cellWidth/2 : 0;
 			this.images.transform.localPosition = new Vector3(
-				-(int)(images.Count/2)*this.images.cellWidth + offset, 
+				-(images.Count/2)*this.images.cellWidth + offset, 
 				this.images.transform.localPosition.y,
 				0
 			);

@@ -70,8 +70,7 @@ public class Clock : MonoBehaviour
 		this.hour = now.Hour;
 		this.minute = now.Minute;
 		this.second = now.Second;
-		// The field only takes the parameter, but repeatRate below reads the parameter directly.
-		this.speed = speed != 1 ? speed : 1;
+		this.speed = speed;
 		// This tick runs before the timer restarts, so it is normally skipped by the CurrentTime
 		// guard.
 		OnTimer();

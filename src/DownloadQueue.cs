@@ -102,8 +102,7 @@ public class DownloadQueue : IDisposable
 	public void Advance()
 	{
 		started = true;
-		Download download = null;
-        download = PendingDownloads.OrderBy(d => d.Priority).ThenBy(d => d.Id).FirstOrDefault();
+        Download download = PendingDownloads.OrderBy(d => d.Priority).ThenBy(d => d.Id).FirstOrDefault();
         if (download != null)
             StartDownload(download);
 	}
@@ -127,7 +126,7 @@ public class DownloadQueue : IDisposable
     void download_OnProgress(Download sender, float progress)
     {
         // Average of per-item progress; for example, three items at 1, 0.5 and 0 give 0.5.
-        this.progress = (float)queue.Sum(d => d.Progress) / (float)DownloadCount;
+        this.progress = queue.Sum(d => d.Progress) / DownloadCount;
 
         if (OnQueueProgress != null)
             OnQueueProgress(this, sender, this.progress);

@@ -21,7 +21,7 @@ public class ListPlant : MonoBehaviour {
 		
 		this.plant					= plant;
 		
-		plantName.text				= (string)plant.Title;
+		plantName.text				= plant.Title;
 		latinName.text				= plant.LatinTitle;
 		
 		plant.OnTexturesDownloaded 	+= OnFirstImageLoaded;

@@ -407,7 +407,7 @@ public class ListScreen : MonoBehaviour {
 		list.RemoveAt(0);
 
 		// Percent of plants loaded, e.g. 3 of 4 gives "75%".
-		progressLabel.text = string.Format("{0:##0}%", ((float)categoryPlants.Count / (float)list[currentCategory].Plants.Count) * 100f);
+		progressLabel.text = string.Format("{0:##0}%", ((float)categoryPlants.Count / list[currentCategory].Plants.Count) * 100f);
 
 		// Load the next plant
 		if (categoryPlants.Count == list[currentCategory].Plants.Count) {

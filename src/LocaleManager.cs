@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml;
-using System.Xml.Serialization;
 
 /// <summary>
 /// The interface texts, one I18nString per id, and the language they are shown in.
@@ -39,7 +38,7 @@ public static class LocaleManager {
 		foreach (XmlElement node in doc.DocumentElement.SelectNodes("text")) {
 			I18nString text = new I18nString();
 			XmlNodeReader reader = new XmlNodeReader(node);
-			((IXmlSerializable)text).ReadXml(reader);
+			text.ReadXml(reader);
 			reader.Close();
 			texts[node.GetAttribute("id")] = text;
 		}

@@ -159,14 +159,12 @@ public class MapScreen : MonoBehaviour {
 		}
 
 		// Hide fires OnMapHidden through OnHidden when the title has finished moving out.
-		GameObject go = gameObject;
-		
 		Tween.MoveTo(title,
 			titleHidePos,
 			Constants.MapAnimationTime,
 			0, 0, true,
 			iTween.LoopType.none,
-			iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, go, "OnHidden");
+			iTween.EaseType.easeOutElastic, null, string.Empty, null, string.Empty, gameObject, "OnHidden");
 		
 		Tween.ValueTo(gameObject,
 			1, 0,

@@ -43,7 +43,7 @@ public class MouseDevice : InputDevice
 
         //Motion state
         delta = (Vector2) Input.mousePosition - lastMousePos;
-        lastMousePos = (Vector2) Input.mousePosition;
+        lastMousePos = Input.mousePosition;
         inputPins["Delta.X"].Value = delta.x;
         inputPins["Delta.Y"].Value = delta.y;
 

@@ -20,12 +20,12 @@ public class MultitouchDevice : InputDevice
         // release.
         if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
         {
-            lastMousePos = (Vector2) Input.mousePosition;
+            lastMousePos = Input.mousePosition;
         }
         else if (Input.GetMouseButton(0) || Input.GetMouseButton(1))
         {
             delta = (Vector2) Input.mousePosition - lastMousePos;
-            lastMousePos = (Vector2) Input.mousePosition;
+            lastMousePos = Input.mousePosition;
         }
         else
         {

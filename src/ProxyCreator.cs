@@ -24,7 +24,7 @@ public class ProxyCreator : MonoBehaviour
 		{
 			// Proxies are added at runtime, so their options stay at the default
 			// DontRequireReceiver.
-			Proxy p = child.gameObject.AddComponent<Proxy>() as Proxy;
+			Proxy p = child.gameObject.AddComponent<Proxy>();
 			p.target = gameObject;
 			p.mouseEvent = mouseEvent;
 			p.functionName = functionName;

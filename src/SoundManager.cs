@@ -99,7 +99,7 @@ public class SoundManager : MonoBehaviour {
 		currentDownload++;
 		
 		if(OnSoundsDownloadProgress!=null)
-			OnSoundsDownloadProgress((float)currentDownload/(float)filesToDownload.Count);
+			OnSoundsDownloadProgress((float)currentDownload/filesToDownload.Count);
 		
 		if(currentDownload==filesToDownload.Count){
 			PlayerPrefs.SetInt (string.Format(Downloaded,LocaleManager.CurrentLanguage),1);

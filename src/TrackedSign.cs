@@ -71,8 +71,6 @@ public class TrackedSign : MonoBehaviour {
 	
 	public void Show() {
 		currentPosition = Position.Tracked;
-		// Copied into a local before the tween call.
-		iTween.EaseType ease = this.ease;
 		Tween.MoveTo(sign,
 			positionTracked.localPosition,
 			Constants.TrackedSignMoveTime,
@@ -89,7 +87,6 @@ public class TrackedSign : MonoBehaviour {
 		}
 		
 		currentPosition = Position.Card;
-		iTween.EaseType ease = this.ease;
 		Tween.MoveTo(sign,
 			positionCard.localPosition,
 			Constants.TrackedSignMoveTime,
@@ -100,7 +97,6 @@ public class TrackedSign : MonoBehaviour {
 	
 	public void Hide() {
 		if(currentPosition == Position.Card) {
-			iTween.EaseType ease = this.ease;
 			Tween.MoveTo(sign,
 				positionCardHidden.localPosition,
 				Constants.TrackedSignMoveTime,
@@ -109,7 +105,6 @@ public class TrackedSign : MonoBehaviour {
 				ease, null, string.Empty, null, string.Empty, gameObject, "GotoInitialPosition");
 		}
 		else if(currentPosition == Position.Tracked) {
-			iTween.EaseType ease = this.ease;
 			Tween.MoveTo(sign,
 				positionHidden.localPosition,
 				Constants.TrackedSignMoveTime,
