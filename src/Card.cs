@@ -170,8 +170,8 @@ public class Card : MonoBehaviour {
 		if (!image.scaled) {
 			// The scaled image is placed at the row centre, in the grid's local space with the
 			// same offset as SetImages, and in front at z -1.
-			float findOutside = cardImages.Count%2 == 0 ? images.cellWidth/2 : 0;
-			Vector3 imagePosition = new Vector3(cardImages.Count/2*images.cellWidth - findOutside, -250, -1);
+			float offset = cardImages.Count%2 == 0 ? images.cellWidth/2 : 0;
+			Vector3 imagePosition = new Vector3(cardImages.Count/2*images.cellWidth - offset, -250, -1);
 			image.Scale(imagePosition);
 		} else {
 			// Clearing nextImage stops the restore from opening another image.

@@ -125,11 +125,11 @@ public class Clock : MonoBehaviour
 		second = second + 1 < 60 ? second + 1 : 0;
 
 		// Clock rotations
-		float hourInt = hour + minute / 60f;
+		float exactHour = hour + minute / 60f;
 		// Six degrees per second or minute: 60 times 6 is one full turn.
 		secondRotation = second * 6;
 		minuteRotation = minute * 6;
-		hourRotation = hourInt * 30;
+		hourRotation = exactHour * 30;
 
 		CheckActions();
 	}

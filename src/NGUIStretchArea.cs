@@ -64,7 +64,7 @@ public class NGUIStretchArea : MonoBehaviour {
 			}
 			initialRatio = spriteRatio;
 		}
-		float screenAview = w / h;
+		float areaRatio = w / h;
 		
 		switch (scaleMode)
 		{
@@ -78,26 +78,26 @@ public class NGUIStretchArea : MonoBehaviour {
 			} else {
 				m = uiSprite.material;
 			}
-			if (screenAview > initialRatio)
+			if (areaRatio > initialRatio)
 			{
-				m.mainTextureScale = new Vector2(1,initialRatio/screenAview);
-				m.mainTextureOffset = new Vector2(0, (1-initialRatio/screenAview)/2);
+				m.mainTextureScale = new Vector2(1,initialRatio/areaRatio);
+				m.mainTextureOffset = new Vector2(0, (1-initialRatio/areaRatio)/2);
 			}
 			else
 			{
-				m.mainTextureScale = new Vector2(screenAview/initialRatio,1);
-				m.mainTextureOffset = new Vector2((1-screenAview/initialRatio)/2,0);
+				m.mainTextureScale = new Vector2(areaRatio/initialRatio,1);
+				m.mainTextureOffset = new Vector2((1-areaRatio/initialRatio)/2,0);
 			}
 			break;
 		// For example, a 400x200 area with a square image gives a width of 400*0.5 = 200.
 		case ScaleMode.ScaleToFit:
-			if (screenAview > initialRatio)
+			if (areaRatio > initialRatio)
 			{
-				s.x *= initialRatio/screenAview;
+				s.x *= initialRatio/areaRatio;
 			}
 			else
 			{
-				s.y *= screenAview/initialRatio;
+				s.y *= areaRatio/initialRatio;
 			}
 			break;
 		case ScaleMode.StretchToFill:

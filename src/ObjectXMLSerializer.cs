@@ -64,8 +64,8 @@ public static class ObjectXMLSerializer<T> where T : class
 		// A missing path throws FileNotFoundException, and no file is created.
 		using ( FileStream file = new FileStream( path, FileMode.Open ) )
 		{
-			BinaryFormatter bivFormatter = new BinaryFormatter();
-			obj = bivFormatter.Deserialize( file ) as T;
+			BinaryFormatter binFormatter = new BinaryFormatter();
+			obj = binFormatter.Deserialize( file ) as T;
 		}
 
 		return obj;

@@ -32,12 +32,12 @@ public class PollScreen : MonoBehaviour {
 	public void Init() {
 		questions = new List<Question>();
 
-		List<PollQuestion> points = DataManager.Instance.ApplicationPoll.Questions;
+		List<PollQuestion> pollQuestions = DataManager.Instance.ApplicationPoll.Questions;
 		ageQuestion.pollQuestion = DataManager.Instance.ApplicationPoll.AgeQuestion;
 		
 		GameObject newGo;
 		Question question;
-		for(int i = 0; i < points.Count; i++) {
+		for(int i = 0; i < pollQuestions.Count; i++) {
 			newGo = Instantiate(questionPrefab) as GameObject;
 			// Question objects are named by their index in the poll.
 			newGo.name = "" + i;
@@ -45,7 +45,7 @@ public class PollScreen : MonoBehaviour {
 			newGo.transform.localScale = new Vector3(1, 1, 1);
 			
 			question = newGo.GetComponent<Question>();
-			question.pollQuestion = points[i];
+			question.pollQuestion = pollQuestions[i];
 			
 			questions.Add(question);
 			

@@ -37,10 +37,10 @@ public class SocialNetworkController {
 	}
 	
 	
-	private static void LoginFailedEvent( string obj )
+	private static void OnFacebookLoginFailed( string obj )
 	{
 		FacebookManager.loginSucceededEvent -= OnFacebookLoggedIn;
-		FacebookManager.loginFailedEvent -= LoginFailedEvent;
+		FacebookManager.loginFailedEvent -= OnFacebookLoginFailed;
 	}
 	
 	private static void OnFacebookLoggedIn()

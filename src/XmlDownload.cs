@@ -31,8 +31,8 @@ public class XmlDownload : Download
 		
 		if(isUTF8)
 		{
-			byte[] memoryStream = System.Text.Encoding.UTF8.GetBytes(www.text);
-			xml.Load(new MemoryStream(memoryStream));
+			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(www.text);
+			xml.Load(new MemoryStream(bytes));
 		}
         else 
 			xml.Load(new MemoryStream(Bytes));
