@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The app's jobs (A1 to A15) through the Player, as its users run it.
+/// The app's jobs through the Player, as its users run it.
 /// </summary>
 public class AppTests {
 
@@ -37,7 +37,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A1_LoadingShowsItsPercentageFetchesTheServedFilesThenTheLanguageScreenFadesIn() {
+	public void LoadingShowsItsPercentageFetchesTheServedFilesThenTheLanguageScreenFadesIn() {
 		string data = Host.TempFolder();
 		string[] s = Play( "wait 0.1; screen; wait 12; screen", "--data", data );
 		Assert.Matches( @"UI/Loading/ProgressText label ""\d+%""", s[1] );
@@ -51,7 +51,7 @@ public class AppTests {
 	[Theory]
 	[InlineData( "Spanish", "Todo el jardín", "El jardín reúne", "Árboles", "Cactus" )]
 	[InlineData( "English", "The whole garden", "The garden gathers", "Trees", "Cacti" )]
-	public void A2_TheChosenLanguageSetsTheCardAndListTexts( string language, string title, string description, string centred, string first ) {
+	public void TheChosenLanguageSetsTheCardAndListTexts( string language, string title, string description, string centred, string first ) {
 		string[] s = Play( PRE.Replace( "English", language ) + "screen; tap UI/Main/Close; wait 4; tap UI/Main/List; wait 3; tap UI/Help/Back; wait 2; screen" );
 		Assert.Contains( "UI/Sign/Sign/Title label \"" + title + "\"", s[1] );
 		Assert.Contains( "Description label \"" + description, s[1] );
@@ -60,7 +60,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A3_YesStoresTheLanguagesSoundsAndIsRememberedPerLanguage() {
+	public void YesStoresTheLanguagesSoundsAndIsRememberedPerLanguage() {
 		string data = Host.TempFolder();
 		string[] s = Play( "wait 12; tap UI/Language/English; wait 2; tap UI/Sound/Question/Yes; wait 1.5; screen; wait 5; screen", "--data", data );
 		Assert.Matches( @"UI/Sound/ProgressLabel label ""\d+%""", s[1] );
@@ -74,7 +74,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A4_TheIntroCardOpensAndClosingItShowsTheMainScreen() {
+	public void TheIntroCardOpensAndClosingItShowsTheMainScreen() {
 		string[] s = Play( PRE + "screen; tap UI/Main/Close; wait 4; screen" );
 		Assert.Contains( "UI/Card/Body/Panel/Description label \"The garden gathers", s[1] );
 		Assert.Contains( "UI/Card/Images/0/ScaleOffset/Image texture 64x48 1", s[1] );
@@ -83,7 +83,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A5_TrackedTargetsShowTheirSignOnlyOnTheMainScreenAndOpenTheirCard() {
+	public void TrackedTargetsShowTheirSignOnlyOnTheMainScreenAndOpenTheirCard() {
 		string[] s = Play( PRE + "show planta01; wait 2; screen; lose planta01; tap UI/Main/Close; wait 4; show planta01; wait 2; screen; lose planta01; wait 2; screen; show cactus; wait 2; screen; tap AR/Trackables/cactus; wait 4; screen" );
 		Assert.DoesNotContain( "Golden barrel cactus", s[1] );
 		Assert.DoesNotContain( "AR/", s[1] );
@@ -97,7 +97,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A6_TheCardShowsItsItemAndAGalleryAndSelectsItsMapMarker() {
+	public void TheCardShowsItsItemAndAGalleryAndSelectsItsMapMarker() {
 		const string IMAGE = "UI/Card/Images/{0}/ScaleOffset/Back sprite ImageBack 1 @{1}";
 		string[] s = Play( MAIN + "show jardin; wait 2; tap UI/Sign/Sign; wait 4; screen; lose jardin; tap UI/Main/Close; wait 4; "
 			+ "show planta01; wait 2; tap UI/Sign/Sign; wait 4; screen; tap UI/Card/Images/1; wait 2; screen; drag UI/Card/Images/1 -300 0; wait 3; screen; "
@@ -117,7 +117,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A7_TheAudioButtonPlaysTheDownloadedSoundAndASecondTapOrClosingStopsIt() {
+	public void TheAudioButtonPlaysTheDownloadedSoundAndASecondTapOrClosingStopsIt() {
 		string[] s = Play( SOUNDS + "tap UI/Help/Back; wait 1; tap UI/Card/Audio; wait 1; screen; tap UI/Card/Audio; wait 1; screen; tap UI/Card/Audio; wait 1; tap UI/Main/Close; wait 3; screen" );
 		Assert.Contains( "Playing 0.mp3", s[0] + s[1] );
 		Assert.Contains( "App sound \"0.mp3\"", s[1] );
@@ -126,7 +126,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A8_SharesUseTheLocalizedTextsAndReturnToTheCardOrList() {
+	public void SharesUseTheLocalizedTextsAndReturnToTheCardOrList() {
 		string[] s = Play( PRE + "tap UI/Card/Facebook; wait 1; tap UI/Card/Twitter; wait 2; screen; type UI/Twitter/Input Hello garden; wait 1; screen; tap UI/Twitter/Send; wait 2; screen; "
 			+ "tap UI/Card/Twitter; wait 2; tap UI/Twitter/Cancel; wait 2; tap UI/Main/Close; wait 4; screen; "
 			+ "tap UI/Main/List; wait 3; tap UI/Help/Back; wait 2; tap UI/List/Top/Title/Twitter; wait 2; screen; tap UI/Twitter/Cancel; wait 2; screen" );
@@ -146,7 +146,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A9_TheListTurnsItsCategoriesSnapsItsPlantsAndOpensTheirCards() {
+	public void TheListTurnsItsCategoriesSnapsItsPlantsAndOpensTheirCards() {
 		string[] s = Play( MAIN + "tap UI/Main/List; wait 3; tap UI/Help/Back; wait 2; screen; drag UI/List/Plants/Controller 200 0; wait 2; screen; "
 			+ "tap UI/List/Plants/Root/Grid/#0; wait 5; screen; tap UI/Main/Close; wait 4; tap UI/Main/List; wait 4; screen; "
 			+ "drag UI/List/Categories/Controller -200 0; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 3; screen; "
@@ -173,7 +173,7 @@ public class AppTests {
 	// The Player's drag ends while the carousel still turns, when taps are ignored: a swipe ended later
 	// must not count as a tap on the category under the pointer either.
 	[Fact]
-	public void A9_ASwipeOverTheCategoriesIsNotAlsoATap() {
+	public void ASwipeOverTheCategoriesIsNotAlsoATap() {
 		Host.Reset();
 		GameObject camera = new GameObject( "Camera" );
 		camera.tag = "MainCamera";
@@ -197,7 +197,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A10_TheMapZoomsShowsAMarkersLabelForTenSecondsAndTheLabelOpensItsCard() {
+	public void TheMapZoomsShowsAMarkersLabelForTenSecondsAndTheLabelOpensItsCard() {
 		const string ZOOM = "tap UI/Map/Panel/Scaler 0 -200; tap UI/Map/Panel/Scaler 0 -200; wait 2; ";
 		string[] s = Play( MAIN + "tap UI/Main/Map; wait 3; tap UI/Help/Back; wait 2; tap UI/Map/Panel/Scaler/Pois/0; wait 2; screen; " + ZOOM + "screen; "
 			+ "tap UI/Map/Panel/Scaler/Pois/0; wait 5; screen; wait 7; screen; " + ZOOM + "screen; " + ZOOM + "tap UI/Map/Panel/Scaler/Pois/0; wait 2; tap UI/Map/Panel/Scaler/Pois/Label; wait 5; screen" );
@@ -211,7 +211,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A11_TheFirstCardListAndMapVisitsShowTheirHelpUntilATap() {
+	public void TheFirstCardListAndMapVisitsShowTheirHelpUntilATap() {
 		string[] s = Play( "wait 12; tap UI/Language/English; wait 2; tap UI/Sound/Question/No; wait 5; screen; tap UI/Help/Back 300 -300; wait 2; screen; tap UI/Main/Close; wait 4; "
 			+ "tap UI/Main/Map; wait 2; screen; tap UI/Help/Back; wait 2; screen; key Escape; wait 3; tap UI/Main/List; wait 3; screen; tap UI/Help/Back; wait 2; tap UI/Main/Map; wait 5; screen; "
 			+ "key Escape; wait 3; tap UI/Main/List; wait 3; screen; tap UI/List/Categories/Root/Grid/2; wait 5; screen" );
@@ -227,7 +227,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A12_ExitAsksThenThePollSendsEachAnswerAndQuits() {
+	public void ExitAsksThenThePollSendsEachAnswerAndQuits() {
 		string[] s = Play( MAIN + "tap UI/Main/Close; wait 3; screen; tap UI/Exit/No; wait 3; screen; tap UI/Main/Close; wait 3; tap UI/Exit/Yes; wait 4; screen; "
 			+ "tap UI/Poll/Age/Answers/3; wait 1; tap UI/Main/Map; wait 0.5; screen; wait 2; screen; "
 			+ "tap UI/Poll/Questions/0/4; tap UI/Poll/Questions/1/2; tap UI/Poll/Questions/2/0; wait 1; screen; tap UI/Main/Map; wait 2; screen" );
@@ -254,13 +254,13 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A13_EachCardShownLogsOneVisitEvent() {
+	public void EachCardShownLogsOneVisitEvent() {
 		string output = string.Concat( Play( MAIN + "show planta01; wait 2; tap UI/Sign/Sign; wait 5" ) );
 		Assert.Equal( new[] { "Categoria label=id: 0", "Planta label=id: 10" }, Regex.Matches( output, @"category=Visita action=(\w+ label=id: \d+)" ).Select( m => m.Groups[1].Value ) );
 	}
 
 	[Fact]
-	public void A14_LiteHasNoARAndClosesToTheListThenToTheExitPrompt() {
+	public void LiteHasNoARAndClosesToTheListThenToTheExitPrompt() {
 		string[] s = Play( PRE + "tap UI/Main/Close; wait 4; tap UI/Help/Back; wait 2; screen; show planta01; wait 2; screen; lose planta01; "
 			+ "tap UI/Main/Map; wait 3; tap UI/Help/Back; wait 2; tap UI/Main/Close; wait 4; screen; tap UI/Main/Close; wait 6; screen", "--lite" );
 		Assert.Contains( "Grid/2/Label label \"Trees\" 1 @640", s[1] );
@@ -273,7 +273,7 @@ public class AppTests {
 	}
 
 	[Fact]
-	public void A15_EscapeClosesTheCardAsksToExitAndQuitsThePollWhileMenuChangesNothing() {
+	public void EscapeClosesTheCardAsksToExitAndQuitsThePollWhileMenuChangesNothing() {
 		string[] s = Play( PRE + "key Menu; wait 1; screen; key Escape; wait 4; screen; key Escape; wait 3; screen; tap UI/Exit/Yes; wait 4; key Escape; wait 2; screen" );
 		Assert.Contains( "UI/Card/Body/Panel/Description", s[1] );
 		Assert.Contains( "UI/Main/Help", s[2] );
